@@ -1,0 +1,37 @@
+using QueryToolModels;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace QueryTool.Controls
+{
+    /// <summary>
+    /// Interaction logic for ComputerDetails.xaml
+    /// </summary>
+    public partial class ComputerDetails : RecordDetails<Computer>
+    {
+        //=========================================================================
+
+        /// <summary>
+        /// The constructor.
+        /// </summary>
+        public ComputerDetails()
+        {
+            // InitializeComponent builds the bindings declared in the XAML. The TPM tree item has
+            // no binding, so Load leaves it unchanged.
+            InitializeComponent();
+        }
+
+        //=========================================================================
+
+        protected override void Load(Computer disk)
+        {
+            // look for NULL data
+            IsEnabled = disk != null;
+
+            // link the XAML objects to the data
+            DataContext = disk;
+        }
+
+        //=========================================================================
+    }
+}
