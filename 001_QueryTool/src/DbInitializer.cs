@@ -240,10 +240,10 @@ namespace QueryTool
 			{ "command_timeout", "60"},
 			{ "connection.connection_string", connectionString },
 			{ "connection.provider", "NHibernate.Connection.DriverConnectionProvider" },
-			{ "proxyfactory.factory_class", "NHibernate.ByteCode.Castle.ProxyFactoryFactory, NHibernate.ByteCode.Castle" },
+			{ "proxyfactory.factory_class", "NHibernate.Bytecode.StaticProxyFactoryFactory, NHibernate" },
 
 			// Turn on caching and query caching
-			{ "cache.provider_class", "NHibernate.Caches.SysCache.SysCacheProvider, NHibernate.Caches.SysCache" },
+			{ "cache.provider_class", "NHibernate.Cache.HashtableCacheProvider, NHibernate" },
 			{ "cache.use_second_level_cache", "true" },
 			{ "cache.use_query_cache", "true" }
 			};

@@ -53,7 +53,7 @@ namespace QueryTool
 			DataContext = this;
 		}
 
-		public static ConnectionData GetConnectionData(Window parent)
+		public static ConnectionData GetConnectionData(Window parent = null)
 		{
 			// Stays null when the dialog is closed without OK.
 			ConnectionData data = null;

@@ -1,6 +1,8 @@
 using System;
 using System.Data;
+using System.Data.Common;
 using NHibernate;
+using NHibernate.Engine;
 using NHibernate.SqlTypes;
 using NHibernate.UserTypes;
 
@@ -35,11 +37,11 @@ namespace QueryToolModels
         /// e.g. 10:00 +02:00 becomes 10:00. If that cast fails, reads as DateTime, and if that
         /// fails too returns null.
         /// </summary>
-        public object NullSafeGet(IDataReader rs, string[] names, object owner)
+        public object NullSafeGet(DbDataReader rs, string[] names, ISessionImplementor session, object owner)
         {
             try
             {
-                var value = (DateTimeOffset) NHibernateUtil.DateTimeOffset.NullSafeGet(rs, names[0]);
+                var value = (DateTimeOffset) NHibernateUtil.DateTimeOffset.NullSafeGet(rs, names[0], session);
                 return value.DateTime;
             }
             catch
@@ -49,7 +51,7 @@ namespace QueryToolModels
 
             try
             {
-                return (DateTime) NHibernateUtil.DateTime.NullSafeGet(rs, names[0]);
+                return (DateTime) NHibernateUtil.DateTime.NullSafeGet(rs, names[0], session);
             }
             catch
             {
@@ -62,7 +64,7 @@ namespace QueryToolModels
         /// <summary>
         /// Writing is unsupported, so saving an entity that uses this type throws.
         /// </summary>
-        public void NullSafeSet(IDbCommand cmd, object value, int index)
+        public void NullSafeSet(DbCommand cmd, object value, int index, ISessionImplementor session)
         {
             throw new NotSupportedException();
         }

@@ -1,0 +1,33 @@
+using System.Data.Common;
+using Xunit;
+
+namespace QueryTool.Tests
+{
+    public class SignInTests
+    {
+        [Theory]
+        [InlineData(DbType.NAME_PSQL)]
+        [InlineData(DbType.NAME_MYSQL)]
+        public void SignsInToADatabaseLoadedFromTheSchema(string type)
+        {
+            string database = TestDatabase.Create(type);
+
+            Assert.True(TestDatabase.SignIn(type, database), DbInitializer.ErrorText);
+            Assert.Equal(41, DbInitializer.WipeDriveDbVersion);
+            Assert.Equal(4, DbInitializer.ElvivexDbVersion);
+        }
+
+        [Theory]
+        [InlineData(DbType.NAME_PSQL)]
+        [InlineData(DbType.NAME_MYSQL)]
+        public void AWrongPasswordFailsWithTheDriversMessage(string type)
+        {
+            string database = TestDatabase.Create(type);
+            var driverError = Assert.ThrowsAny<DbException>(() => TestDatabase.Connect(type, database, "wrong"));
+
+            Assert.False(TestDatabase.SignIn(type, database, "wrong"));
+            Assert.False(DbInitializer.IsInitialized);
+            Assert.Equal((driverError.InnerException ?? driverError).Message, DbInitializer.ErrorText);
+        }
+    }
+}
