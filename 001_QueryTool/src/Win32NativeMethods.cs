@@ -29,6 +29,18 @@ namespace QueryTool
         // Closes an open handle
         [DllImport("kernel32.dll", CharSet=CharSet.Auto)]
         public static extern bool CloseHandle(IntPtr handle);
+
+        // Attaches to the console of a process; -1 (ATTACH_PARENT_PROCESS) is the parent's
+        [DllImport("kernel32.dll", SetLastError = true)]
+        public static extern bool AttachConsole(int dwProcessId);
+
+        // Opens a new console for this process
+        [DllImport("kernel32.dll", SetLastError = true)]
+        public static extern bool AllocConsole();
+
+        // Detaches this process from its console
+        [DllImport("kernel32.dll", SetLastError = true)]
+        public static extern bool FreeConsole();
     }
 
     /// <summary>

@@ -81,6 +81,26 @@ namespace QueryTool.Tests
             return DbInitializer.Initialize(Host, database, User, password, type, false);
         }
 
+        /// <summary>The path of a test log file.</summary>
+        public static string Log(string name) => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Logs", name);
+
+        /// <summary>Imports one file the way ImportLogs does: a new XmlLogImport for it.</summary>
+        public static bool Import(string path, out bool foundLog, out bool validLog, out bool invalidPassword, string password = "", bool validate = false)
+        {
+            foundLog = false;
+            validLog = true;
+            invalidPassword = false;
+            return new XmlLogImport().ImportXML(path, password, validate, ref foundLog, ref validLog, ref invalidPassword);
+        }
+
+        public static void Import(params string[] names)
+        {
+            foreach (var name in names)
+            {
+                Assert.True(Import(Log(name), out _, out _, out _), name);
+            }
+        }
+
         /// <summary>A fresh database from the schema, signed in to.</summary>
         public static string CreateAndSignIn(string type)
         {
