@@ -1,4 +1,5 @@
 using CommandLine;
+using QueryTool.Logging;
 
 namespace QueryTool
 {
@@ -51,5 +52,35 @@ namespace QueryTool
 
         [Option('v', "validate", HelpText = "Check the security codes of the logs.")]
         public bool ValidateSecurityCodes { get; set; }
+    }
+}
+
+namespace QueryTool
+{
+    [Verb("export", HelpText = "Export the successful disk logs that ended within the last seconds as reports.")]
+    public class ExportOptions : ConnectionOptions
+    {
+        [Option('l', "logpath", Required = true, HelpText = "Folder that the reports are written to.")]
+        public string LogPath { get; set; }
+
+        [Option('f', "filenamepattern", Default = "", HelpText = "File name pattern with {UUID}, {JobUUID}, {Serial} and {StartTime}; empty is {UUID}.")]
+        public string FilenamePattern { get; set; } = "";
+
+        [Option('e', "exportseconds", Default = 3600, HelpText = "Export the logs that ended within this many seconds.")]
+        public int ExportSeconds { get; set; } = 3600;
+
+        [Option('r', "reporttype", Default = ReportType.Pdf, HelpText = "Report type: Pdf, Xml, Html or Csv.")]
+        public ReportType ReportType { get; set; } = ReportType.Pdf;
+
+        [Option('o', "reportformat", Default = ReportFormat.Standard, HelpText = "Report format: Standard or Consolidated.")]
+        public ReportFormat ReportFormat { get; set; } = ReportFormat.Standard;
+
+        [Option('w', "hardware", Default = HardwareDetails.Full, HelpText = "Hardware detail: None, NoDisks, CurrentDiskOnly, Short, Full or Extended.")]
+        public HardwareDetails Hardware { get; set; } = HardwareDetails.Full;
+
+        public LogOptions GetLogOptions()
+        {
+            return new LogOptions() { Name = "Command line", Type = ReportType, Format = ReportFormat, Hardware = Hardware };
+        }
     }
 }

@@ -12,7 +12,8 @@ using NHibernate;
 using NHibernate.Criterion;
 using HPdf;
 using Castle.ActiveRecord;
-using System.Windows.Media;
+using Color = System.Drawing.Color;
+using Colors = System.Drawing.Color;
 
 namespace QueryTool
 {

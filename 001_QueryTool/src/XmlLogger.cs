@@ -563,6 +563,8 @@ namespace QueryTool {
           ele.AppendChild(CreateElement("MethodValue", jobRecord.PatternIndex.ToString()));
           ele.AppendChild(CreateElement("StartTime", jobRecord.StartTime.ToString("dddd, d MMM yyyy H:mm:ss")));
           ele.AppendChild(CreateElement("Duration", jobRecord.Duration.ToString()));
+          ele.AppendChild(CreateElement("ActionResult", jobRecord.Success ? "Success"
+            : (jobRecord.Duration.Hours < 0 || jobRecord.Duration.Minutes < 0) ? "Incomplete report information" : "Failed"));
 
           if (jobRecord.FailureReason.Length > 0) {
             ele.AppendChild(CreateElement("FailureReason", jobRecord.FailureReason));

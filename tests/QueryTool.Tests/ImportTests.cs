@@ -111,7 +111,7 @@ namespace QueryTool.Tests
             using (new SessionScope())
             {
                 var log = Single<AndroidOperationLog>("WipeID", "W-1");
-                Assert.Equal("Success", log.Result);
+                Assert.Equal("1", log.Result);
                 Assert.Equal(new DateTime(2024, 5, 2, 10, 0, 0), log.StartTime);
                 Assert.Equal("LIC-9", log.LicenseId);
                 Assert.Equal("AND-1", log.AndroidDevice.SerialNumber);

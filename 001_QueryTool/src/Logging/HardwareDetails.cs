@@ -33,7 +33,10 @@ namespace QueryTool.Logging
         /// <summary>
         ///     Show all disk info, all smart info, and even vendor info.
         /// </summary>
-        Extended
+        Extended,
+
+        // Other names of the levels above, as the writers and the audit compare them.
+        AllDisks = Full, Minimal = Short, eHardDisk = CurrentDiskOnly, eComputer = Full
     }
 
 }

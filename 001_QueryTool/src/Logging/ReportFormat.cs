@@ -13,6 +13,9 @@ namespace QueryTool.Logging
         /// <summary>
         ///     Report a row showing possible results for each query field.
         /// </summary>
-        Consolidated
+        Consolidated,
+
+        // Other names: one operation's report, or every operation of its job.
+        eSingle = Standard, eMultiple = Consolidated
     }
 }
