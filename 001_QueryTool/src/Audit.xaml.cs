@@ -125,7 +125,7 @@ namespace QueryTool
                 // Validity is checked again because the operator may have declined or cancelled
                 // the printer dialog.
                 if (printerSettings.IsValid)
-                    printDialog.PrintDocument(labelTextBox.Document.DocumentPaginator, "Audit Label");
+                    printDialog.PrintDocument(((IDocumentPaginatorSource)labelTextBox.Document).DocumentPaginator, "Audit Label");
 
             }
             // The form is cleared whether or not anything was printed.
@@ -412,7 +412,7 @@ namespace QueryTool
                 // This keyboard path prints without the printer validity check done in
                 // OnClickPrint.
                 if (true == printCheckBox.IsChecked)
-                    printDialog.PrintDocument(labelTextBox.Document.DocumentPaginator, "Audit Label");
+                    printDialog.PrintDocument(((IDocumentPaginatorSource)labelTextBox.Document).DocumentPaginator, "Audit Label");
                 // The form is cleared only while Print still has focus.
                 if (true == printButton.IsFocused)
                     ClearData();
