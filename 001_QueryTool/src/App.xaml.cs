@@ -43,12 +43,13 @@ namespace QueryTool
             {
                 // Support command-line arguments by showing console and exit application after task is done.
                 ConsoleUtils.ShowConsoleWindow();
-                Parser.Default.ParseArguments<ImportOptions, ExportOptions>(e.Args)
+                Task<int> work = Parser.Default.ParseArguments<ImportOptions, ExportOptions>(e.Args)
                     .MapResult(
                         (ImportOptions opts) => DoImport(opts),
                         (ExportOptions opts) => DoExport(opts),
                         _ => Task.FromResult(1)); // Invalid arguments, return error code.
-                ConsoleUtils.FreeConsoleWindow();
+                // The program ends when the work is done, with its result as the exit code.
+                work.ContinueWith(task => { ConsoleUtils.FreeConsoleWindow(); Shutdown(task.Result); }, TaskScheduler.FromCurrentSynchronizationContext());
             }
             else
             {

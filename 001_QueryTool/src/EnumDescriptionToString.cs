@@ -1,5 +1,4 @@
 using QueryToolModels;
-using QueryToolModels.Models;
 using System;
 using System.ComponentModel;
 using System.Linq;

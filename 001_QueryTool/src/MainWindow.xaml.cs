@@ -5,7 +5,6 @@ using System.Windows.Input;
 using QueryTool.Properties;
 using QueryTool.Dialogs;
 using QueryTool.Grids;
-using QueryTool.Dialogs.Audit;
 using QueryToolModels;
 using Castle.ActiveRecord;
 

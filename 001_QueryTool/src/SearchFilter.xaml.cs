@@ -1,4 +1,7 @@
 using Castle.ActiveRecord;
+using NHibernate;
+using NHibernate.Criterion;
+using QueryToolModels;
 using System;
 using System.Collections.Generic;
 using System.Windows;
@@ -358,5 +361,185 @@ namespace QueryTool
         public int? AndroidDeviceId { get; set; }
         public int? IOSDeviceId { get; set; }
         public string MobileDeviceId { get; set; }
+
+        /// <summary>
+        /// The number of T records that the filters let through.
+        /// </summary>
+        public int Count<T>() where T : class
+        {
+            return ActiveRecordMediator<T>.Count(CreateCriteria<T>());
+        }
+
+        /// <summary>
+        /// One page of the T records that the filters let through, newest first where the record
+        /// has a time and then by key, so that pages are stable.
+        /// </summary>
+        public T[] GetPage<T>(int startingIndex, int numberOfRecords) where T : class
+        {
+            string key = typeof(T) == typeof(ElvivexDevice) ? "DeviceId" : "Id";
+            string time = typeof(T) == typeof(ElvivexVolumeOperation) ? "Timestamp"
+                : typeof(T).GetProperty("StartTime") != null ? "StartTime" : null;
+            var orders = time == null ? new[] { Order.Desc(key) } : new[] { Order.Desc(time), Order.Desc(key) };
+            return ActiveRecordMediator<T>.SlicedFindAll(startingIndex, numberOfRecords, CreateCriteria<T>(), orders);
+        }
+
+        /// <summary>
+        /// The query for T narrowed by every filter that T carries. A filter that T does not
+        /// carry does not narrow it; the id filters set by the jump buttons narrow only their own
+        /// record type.
+        /// </summary>
+        public DetachedCriteria CreateCriteria<T>()
+        {
+            var criteria = DetachedCriteria.For<T>();
+            Type type = typeof(T);
+            if (type == typeof(DiskOperationLog))
+            {
+                FilterDatesAndResult(criteria, "StartTime", Restrictions.Eq("Success", true), Restrictions.Eq("Success", false));
+                criteria.Filter("UUID", UUID);
+                criteria.Filter("JobUUID", JobUUID);
+                criteria.Filter("PatternName", WipePattern);
+                criteria.Filter("Username", Username);
+                criteria.Filter("CustomComputerId", CustomComputerId);
+                criteria.Filter("CustomField", CustomField);
+                if (!string.IsNullOrEmpty(OperationType))
+                {
+                    criteria.CreateAlias("DiskOperationType", "operationType").Add(Restrictions.Eq("operationType.Name", OperationType));
+                }
+                FilterDisk(criteria, "HardDisk");
+                foreach (var field in UserFields)
+                {
+                    var jobs = DetachedCriteria.For<JobUserFields>()
+                        .Add(Restrictions.Eq("FieldName", field.Name))
+                        .SetProjection(Projections.Property("JobUUID"));
+                    jobs.Filter("FieldValue", field.Value);
+                    criteria.Add(Subqueries.PropertyIn("JobUUID", jobs));
+                }
+            }
+            else if (type == typeof(HardDisk))
+            {
+                criteria.Filter("Serial", DiskSerial);
+                if (!string.IsNullOrEmpty(ComputerSerial))
+                {
+                    criteria.CreateAlias("Computer", "computer").Filter("computer.ComputerSerial", ComputerSerial);
+                }
+                criteria.Filter("Id", HardDiskId);
+            }
+            else if (type == typeof(Computer))
+            {
+                criteria.Filter("ComputerSerial", ComputerSerial);
+                if (!string.IsNullOrEmpty(DiskSerial))
+                {
+                    var disks = DetachedCriteria.For<HardDisk>().SetProjection(Projections.Property("Computer.Id"));
+                    disks.Filter("Serial", DiskSerial);
+                    criteria.Add(Subqueries.PropertyIn("Id", disks));
+                }
+                criteria.Filter("Id", ComputerId);
+            }
+            else if (type == typeof(AndroidOperationLog))
+            {
+                // An Android log's Result is "1" when the wipe succeeded.
+                FilterDatesAndResult(criteria, "StartTime", Restrictions.Eq("Result", "1"), Restrictions.Not(Restrictions.Eq("Result", "1")));
+                FilterDevice(criteria, "AndroidDevice", "SerialNumber");
+                criteria.Filter("WipeID", WipeId);
+                criteria.Filter("LicenseId", LicenseId);
+                criteria.Filter("LicenseName", LicenseName);
+            }
+            else if (type == typeof(AndroidDevice))
+            {
+                FilterDevice(criteria, null, "SerialNumber");
+                criteria.Filter("Id", AndroidDeviceId);
+            }
+            else if (type == typeof(IOSOperationLog))
+            {
+                FilterDatesAndResult(criteria, "StartTime", Restrictions.Eq("Success", true), Restrictions.Eq("Success", false));
+                FilterDevice(criteria, "IOSDevice", "Serial");
+            }
+            else if (type == typeof(IOSDevice))
+            {
+                FilterDevice(criteria, null, "Serial");
+                criteria.Filter("Id", IOSDeviceId);
+            }
+            else if (type == typeof(ElvivexVolumeOperation))
+            {
+                // The timestamp's column type reads only, so the dates are compared in SQL.
+                if (StartDate != DateTime.MinValue)
+                {
+                    criteria.Add(NHibernate.Criterion.Expression.Sql("{alias}.timestamp >= ?", StartDate, NHibernateUtil.DateTime));
+                }
+                if (EndDate != DateTime.MaxValue)
+                {
+                    criteria.Add(NHibernate.Criterion.Expression.Sql("{alias}.timestamp < ?", EndDate.Date.AddDays(1), NHibernateUtil.DateTime));
+                }
+                FilterDatesAndResult(criteria, null, Restrictions.Eq("Status", ElvivexOperationStatus.Success), Restrictions.Eq("Status", ElvivexOperationStatus.Failure));
+                FilterDevice(criteria, "Device", "SerialNumber");
+                criteria.Filter("Uid", WipeId);
+                if (!string.IsNullOrEmpty(LicenseId) || !string.IsNullOrEmpty(LicenseName))
+                {
+                    criteria.CreateAlias("License", "license");
+                    criteria.Filter("license.LicenseId", LicenseId);
+                    criteria.Filter("license.ProductName", LicenseName);
+                }
+            }
+            else if (type == typeof(ElvivexDevice))
+            {
+                FilterDevice(criteria, null, "SerialNumber");
+                if (!string.IsNullOrEmpty(MobileDeviceId))
+                {
+                    criteria.Add(Restrictions.Eq("DeviceId", MobileDeviceId));
+                }
+            }
+            return criteria;
+        }
+
+        /// <summary>
+        /// The dates bound the start time, the end date taking in its whole day; the result picks
+        /// one of the two restrictions.
+        /// </summary>
+        private void FilterDatesAndResult(DetachedCriteria criteria, string timeProperty, ICriterion success, ICriterion failure)
+        {
+            if (timeProperty != null && StartDate != DateTime.MinValue)
+            {
+                criteria.Add(Restrictions.Ge(timeProperty, StartDate));
+            }
+            if (timeProperty != null && EndDate != DateTime.MaxValue)
+            {
+                criteria.Add(Restrictions.Lt(timeProperty, EndDate.Date.AddDays(1)));
+            }
+            if (Result != OperationResult.Unknown)
+            {
+                criteria.Add(Result == OperationResult.Success ? success : failure);
+            }
+        }
+
+        /// <summary>
+        /// The drive and computer serials of a disk log, through its hard disk.
+        /// </summary>
+        private void FilterDisk(DetachedCriteria criteria, string diskProperty)
+        {
+            if (!string.IsNullOrEmpty(DiskSerial) || !string.IsNullOrEmpty(ComputerSerial))
+            {
+                criteria.CreateAlias(diskProperty, "disk");
+                criteria.Filter("disk.Serial", DiskSerial);
+                if (!string.IsNullOrEmpty(ComputerSerial))
+                {
+                    criteria.CreateAlias("disk.Computer", "computer").Filter("computer.ComputerSerial", ComputerSerial);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The device serial and IMEI, on the device itself or through the record's device link.
+        /// </summary>
+        private void FilterDevice(DetachedCriteria criteria, string deviceProperty, string serialProperty)
+        {
+            string prefix = "";
+            if (deviceProperty != null && (!string.IsNullOrEmpty(DeviceSerial) || !string.IsNullOrEmpty(DeviceIMEI)))
+            {
+                criteria.CreateAlias(deviceProperty, "device");
+                prefix = "device.";
+            }
+            criteria.Filter(prefix + serialProperty, DeviceSerial);
+            criteria.Filter(prefix + "IMEI", DeviceIMEI);
+        }
     }
 }

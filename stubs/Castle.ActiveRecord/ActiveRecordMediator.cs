@@ -28,7 +28,7 @@ namespace Castle.ActiveRecord
 				try
 				{
 					R result = action(session);
-					if (flush || SessionScope.Current == null)
+					if (flush)
 					{
 						session.Flush();
 					}
@@ -121,10 +121,16 @@ namespace Castle.ActiveRecord
 				List(criteria.GetExecutableCriteria(session).SetFirstResult(firstResult).SetMaxResults(maxResults), orders));
 		}
 
+		public static int Count(DetachedCriteria criteria)
+		{
+			return Execute(typeof(T), session =>
+				Convert.ToInt32(criteria.GetExecutableCriteria(session).SetProjection(Projections.RowCount()).UniqueResult()));
+		}
+
 		/// <summary>Saves or updates; outside a scope the change is written at once.</summary>
 		public static void Save(T instance)
 		{
-			Execute(typeof(T), session => { session.SaveOrUpdate(instance); return 0; });
+			Execute(typeof(T), session => { session.SaveOrUpdate(instance); return 0; }, SessionScope.Current == null);
 		}
 
 		public static void SaveAndFlush(T instance)

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using QueryToolModels;
-using static QueryToolModels.Operations.OperationCustomField;
 using static QueryToolModels.ElvivexVolumeOperation;
 
 namespace QueryTool.Controls

@@ -43,6 +43,14 @@ namespace QueryTool.Controls
         }
 
         /// <summary>
+        ///     Loads the new item whenever SelectedItem changes.
+        /// </summary>
+        private static void SelectedItemChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((RecordDetails<T>)d).Load((T)e.NewValue);
+        }
+
+        /// <summary>
         ///     Implements loading of the specified data.  Defaults to doing nothing.
         /// </summary>
         /// <param name="item"></param>

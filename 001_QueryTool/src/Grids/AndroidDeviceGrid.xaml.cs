@@ -1,4 +1,3 @@
-using QueryTool.JALLAZO;
 using QueryTool.Paging;
 using System.Windows.Controls;
 

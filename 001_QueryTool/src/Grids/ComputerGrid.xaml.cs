@@ -1,4 +1,3 @@
-using QueryTool.EzPages.Model;
 using QueryTool.Paging;
 using QueryToolModels;
 using System.Windows.Controls;

@@ -1,8 +1,4 @@
-using LogParser;
-using LogParser.Extensions;
 using QueryTool.Dialogs;
-using QueryTool.EzPages.Model;
-using QueryTool.JALLAZO;
 using QueryTool.Logging;
 using QueryToolModels;
 using System.Collections.Generic;

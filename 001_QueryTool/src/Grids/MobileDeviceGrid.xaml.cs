@@ -1,7 +1,3 @@
-using LogParser.Extensions;
-using QueryTool.EzPages.Model;
-using QueryTool.JALLAZO;
-using QueryTool.Pages;
 using QueryTool.Paging;
 using QueryToolModels;
 using System.Windows.Controls;
