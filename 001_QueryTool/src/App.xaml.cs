@@ -43,6 +43,8 @@ namespace QueryTool
             {
                 // Support command-line arguments by showing console and exit application after task is done.
                 ConsoleUtils.ShowConsoleWindow();
+                // Only the end of the work shuts down, not the closing of a sign-in dialog.
+                ShutdownMode = ShutdownMode.OnExplicitShutdown;
                 Task<int> work = Parser.Default.ParseArguments<ImportOptions, ExportOptions>(e.Args)
                     .MapResult(
                         (ImportOptions opts) => DoImport(opts),

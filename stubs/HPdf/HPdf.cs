@@ -113,7 +113,7 @@ namespace HPdf
         public void SetCompressionMode(uint mode) => Check(Native.HPDF_SetCompressionMode(handle, mode));
 
         public HPdfFont GetFont(string fontName, string encodingName) =>
-            new HPdfFont(Check(Native.HPDF_GetFont(handle, fontName, encodingName)));
+            new HPdfFont(this, Check(Native.HPDF_GetFont(handle, fontName, encodingName)));
 
         public HPdfPage AddPage() => new HPdfPage(this, Check(Native.HPDF_AddPage(handle)));
 
@@ -131,42 +131,38 @@ namespace HPdf
         }
     }
 
-    public class HPdfFont
+    /// <summary>
+    /// A libharu object of one document: its handle, and the document that reports its errors.
+    /// </summary>
+    public abstract class HPdfObject
     {
+        internal readonly HPdfDoc doc;
         internal readonly IntPtr handle;
 
-        internal HPdfFont(IntPtr handle)
-        {
-            this.handle = handle;
-        }
-    }
-
-    public class HPdfImage
-    {
-        private readonly HPdfDoc doc;
-        internal readonly IntPtr handle;
-
-        internal HPdfImage(HPdfDoc doc, IntPtr handle)
+        internal HPdfObject(HPdfDoc doc, IntPtr handle)
         {
             this.doc = doc;
             this.handle = handle;
         }
+    }
+
+    public class HPdfFont : HPdfObject
+    {
+        internal HPdfFont(HPdfDoc doc, IntPtr handle) : base(doc, handle) { }
+    }
+
+    public class HPdfImage : HPdfObject
+    {
+        internal HPdfImage(HPdfDoc doc, IntPtr handle) : base(doc, handle) { }
 
         public uint GetWidth() => doc.Check(Native.HPDF_Image_GetWidth(handle));
 
         public uint GetHeight() => doc.Check(Native.HPDF_Image_GetHeight(handle));
     }
 
-    public class HPdfExtGState
+    public class HPdfExtGState : HPdfObject
     {
-        private readonly HPdfDoc doc;
-        internal readonly IntPtr handle;
-
-        internal HPdfExtGState(HPdfDoc doc, IntPtr handle)
-        {
-            this.doc = doc;
-            this.handle = handle;
-        }
+        internal HPdfExtGState(HPdfDoc doc, IntPtr handle) : base(doc, handle) { }
 
         public void SetBlendMode(HPdfBlendMode mode) => doc.Check(Native.HPDF_ExtGState_SetBlendMode(handle, mode));
 
@@ -175,16 +171,9 @@ namespace HPdf
         public void SetAlphaFill(float value) => doc.Check(Native.HPDF_ExtGState_SetAlphaFill(handle, value));
     }
 
-    public class HPdfPage
+    public class HPdfPage : HPdfObject
     {
-        private readonly HPdfDoc doc;
-        private readonly IntPtr handle;
-
-        internal HPdfPage(HPdfDoc doc, IntPtr handle)
-        {
-            this.doc = doc;
-            this.handle = handle;
-        }
+        internal HPdfPage(HPdfDoc doc, IntPtr handle) : base(doc, handle) { }
 
         public void SetSize(HPdfPageSizes size, HPdfPageDirection direction) => doc.Check(Native.HPDF_Page_SetSize(handle, size, direction));
 

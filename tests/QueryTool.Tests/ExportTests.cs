@@ -29,26 +29,27 @@ namespace QueryTool.Tests
             }
         }
 
-        /// <summary>Writes one report the way ExportLogs.ExportSingle does.</summary>
-        private string Write(string uuidProperty, string uuid, ReportType type, HardwareDetails hardware = HardwareDetails.Full, ReportFormat format = ReportFormat.Standard, string name = null)
+        /// <summary>
+        /// Writes the report of one log the way ExportLogs.ExportSingle does: Android logs are
+        /// found by WipeID, iOS and disk logs by UUID.
+        /// </summary>
+        private string Write(string uuid, ReportType type, HardwareDetails hardware = HardwareDetails.Full, ReportFormat format = ReportFormat.Standard, string name = null)
         {
             string file = Path.Combine(folder, (name ?? Guid.NewGuid().ToString()) + new LogOptions { Type = type }.Extension);
             var options = new LogOptions { Type = type, Hardware = hardware, Format = format };
             using (new SessionScope(FlushAction.Never))
             {
-                if (uuidProperty == "WipeID")
+                if (uuid.StartsWith("W-"))
                 {
-                    var log = Find<AndroidOperationLog>(uuidProperty, uuid);
-                    if (type == ReportType.Pdf) new PdfLogger().Create(log, options, file); else new XmlLogger().Create(log, options, file);
+                    new PdfLogger().Create(Find<AndroidOperationLog>("WipeID", uuid), options, file);
                 }
                 else if (uuid.StartsWith("IOS"))
                 {
-                    var log = Find<IOSOperationLog>(uuidProperty, uuid);
-                    if (type == ReportType.Pdf) new PdfLogger().Create(log, options, file); else new XmlLogger().Create(log, options, file);
+                    new PdfLogger().Create(Find<IOSOperationLog>("UUID", uuid), options, file);
                 }
                 else
                 {
-                    var log = Find<DiskOperationLog>(uuidProperty, uuid);
+                    var log = Find<DiskOperationLog>("UUID", uuid);
                     switch (type)
                     {
                         case ReportType.Pdf: new PdfLogger().Create(log, options, file); break;
@@ -66,8 +67,8 @@ namespace QueryTool.Tests
         {
             TestDatabase.Import("jobs.xml");
 
-            string condensed = PdfText(Write("UUID", "OP-1", ReportType.Pdf, HardwareDetails.Full));
-            string lines = PdfText(Write("UUID", "OP-1", ReportType.Pdf, HardwareDetails.Short));
+            string condensed = PdfText(Write("OP-1", ReportType.Pdf, HardwareDetails.Full));
+            string lines = PdfText(Write("OP-1", ReportType.Pdf, HardwareDetails.Short));
 
             foreach (var text in new[] { condensed, lines })
             {
@@ -85,8 +86,8 @@ namespace QueryTool.Tests
         {
             TestDatabase.Import("ios.xml", "android.xml");
 
-            string ios = PdfText(Write("UUID", "IOS-1", ReportType.Pdf));
-            string android = PdfText(Write("WipeID", "W-1", ReportType.Pdf));
+            string ios = PdfText(Write("IOS-1", ReportType.Pdf));
+            string android = PdfText(Write("W-1", ReportType.Pdf));
 
             Assert.Contains("IPH-1", ios);
             Assert.Contains("Wipe ResultSuccess", ios);
@@ -101,7 +102,7 @@ namespace QueryTool.Tests
         {
             TestDatabase.Import("twodisks.xml");
 
-            string text = PdfText(Write("UUID", "OP-A", ReportType.Pdf, format: ReportFormat.Consolidated));
+            string text = PdfText(Write("OP-A", ReportType.Pdf, format: ReportFormat.Consolidated));
 
             Assert.Contains("OP-A", text);
             Assert.Contains("OP-B", text);
@@ -114,8 +115,8 @@ namespace QueryTool.Tests
         {
             TestDatabase.Import("jobs.xml");
 
-            string full = File.ReadAllText(Write("UUID", "OP-1", ReportType.Html, HardwareDetails.Full));
-            string none = File.ReadAllText(Write("UUID", "OP-1", ReportType.Html, HardwareDetails.None));
+            string full = File.ReadAllText(Write("OP-1", ReportType.Html, HardwareDetails.Full));
+            string none = File.ReadAllText(Write("OP-1", ReportType.Html, HardwareDetails.None));
 
             foreach (var html in new[] { full, none })
             {
@@ -131,8 +132,8 @@ namespace QueryTool.Tests
         public void WrittenXmlImportsBackIntoAnEmptyDatabase()
         {
             TestDatabase.Import("jobs.xml", "twodisks.xml");
-            string single = Write("UUID", "OP-1", ReportType.Xml);
-            string consolidated = Write("UUID", "OP-A", ReportType.Xml, format: ReportFormat.Consolidated);
+            string single = Write("OP-1", ReportType.Xml);
+            string consolidated = Write("OP-A", ReportType.Xml, format: ReportFormat.Consolidated);
 
             TestDatabase.CreateAndSignIn(DbType.NAME_PSQL);
             Assert.True(TestDatabase.Import(single, out _, out _, out _));
@@ -153,9 +154,9 @@ namespace QueryTool.Tests
         public void CsvWritesTheHeaderOnceAndAppendsARowPerLog()
         {
             TestDatabase.Import("twodisks.xml");
-            Write("UUID", "OP-A", ReportType.Csv, name: "job");
+            Write("OP-A", ReportType.Csv, name: "job");
 
-            var lines = File.ReadAllLines(Write("UUID", "OP-B", ReportType.Csv, name: "job"));
+            var lines = File.ReadAllLines(Write("OP-B", ReportType.Csv, name: "job"));
 
             Assert.Equal(3, lines.Length);
             Assert.Contains("DSK-A", lines[1]);

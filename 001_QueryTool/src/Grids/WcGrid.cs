@@ -58,7 +58,8 @@ namespace QueryTool.Grids
                 pager.PageContract = this;
                 pager.PageLoaded += (sender, args) =>
                 {
-                    DataGrid.ItemsSource = pager.Records.Cast<T>().ToList();
+                    // An array: the grid knows the record type for its columns and offers no row to add.
+                    DataGrid.ItemsSource = pager.Records.Cast<T>().ToArray();
                     RecordCount = pager.TotalCount;
                 };
             }
