@@ -174,32 +174,53 @@ namespace QueryTool.Tests
         }
 
         [Fact]
-        public void EachJumpFilterNarrowsOnlyItsOwnRecords()
+        public void TheComputerJumpNarrowsOnlyComputers()
         {
             var computer = Filters.GetPage<Computer>(0, 10).First(c => c.ComputerSerial == "PC-OLD");
             Filters.ComputerId = computer.Id;
+
             Assert.Equal(new[] { 5, 5, 1, 1, 1, 1, 1, 2, 2 }, Counts());
             Assert.Equal(computer.Id, Filters.GetPage<Computer>(0, 10).Single().Id);
+        }
 
-            Filters.Reset();
-            var disk = Filters.GetPage<HardDisk>(0, 10).First(d => d.Serial == "DSK-B");
-            Filters.HardDiskId = disk.Id;
+        [Fact]
+        public void TheHardDiskJumpNarrowsOnlyHardDisks()
+        {
+            Filters.HardDiskId = Filters.GetPage<HardDisk>(0, 10).First(d => d.Serial == "DSK-B").Id;
+
             Assert.Equal(new[] { 5, 1, 4, 1, 1, 1, 1, 2, 2 }, Counts());
             Assert.Equal("DSK-B", Filters.GetPage<HardDisk>(0, 10).Single().Serial);
+        }
 
-            Filters.Reset();
-            Filters.AndroidDeviceId = Filters.GetPage<AndroidDevice>(0, 1)[0].Id + 1000;
-            Assert.Equal(new[] { 5, 5, 4, 1, 0, 1, 1, 2, 2 }, Counts());
-
-            Filters.Reset();
-            Filters.IOSDeviceId = Filters.GetPage<IOSDevice>(0, 1)[0].Id;
+        [Fact]
+        public void TheAndroidDeviceJumpNarrowsOnlyAndroidDevices()
+        {
+            int id = Filters.GetPage<AndroidDevice>(0, 1)[0].Id;
+            Filters.AndroidDeviceId = id;
             Assert.Equal(All, Counts());
-            Filters.IOSDeviceId += 1000;
-            Assert.Equal(new[] { 5, 5, 4, 1, 1, 1, 0, 2, 2 }, Counts());
 
-            Filters.Reset();
+            Filters.AndroidDeviceId = id + 1000;
+            Assert.Equal(new[] { 5, 5, 4, 1, 0, 1, 1, 2, 2 }, Counts());
+        }
+
+        [Fact]
+        public void TheIOSDeviceJumpNarrowsOnlyIOSDevices()
+        {
+            int id = Filters.GetPage<IOSDevice>(0, 1)[0].Id;
+            Filters.IOSDeviceId = id;
+            Assert.Equal(All, Counts());
+
+            Filters.IOSDeviceId = id + 1000;
+            Assert.Equal(new[] { 5, 5, 4, 1, 1, 1, 0, 2, 2 }, Counts());
+        }
+
+        [Fact]
+        public void TheMobileDeviceJumpNarrowsOnlyMobileDevices()
+        {
             Filters.MobileDeviceId = "DEV-1";
+
             Assert.Equal(new[] { 5, 5, 4, 1, 1, 1, 1, 2, 1 }, Counts());
+            Assert.Equal("MSER-1", Filters.GetPage<ElvivexDevice>(0, 10).Single().SerialNumber);
         }
     }
 }
