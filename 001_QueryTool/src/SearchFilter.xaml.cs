@@ -394,7 +394,7 @@ namespace QueryTool
             Type type = typeof(T);
             if (type == typeof(DiskOperationLog))
             {
-                FilterDatesAndResult(criteria, "StartTime", Restrictions.Eq("Success", true), Restrictions.Eq("Success", false));
+                FilterDatesAndResult(criteria, Projections.Property("StartTime"), Restrictions.Eq("Success", true), Restrictions.Eq("Success", false));
                 criteria.Filter("UUID", UUID);
                 criteria.Filter("JobUUID", JobUUID);
                 criteria.Filter("PatternName", WipePattern);
@@ -438,7 +438,7 @@ namespace QueryTool
             else if (type == typeof(AndroidOperationLog))
             {
                 // An Android log's Result is "1" when the wipe succeeded.
-                FilterDatesAndResult(criteria, "StartTime", Restrictions.Eq("Result", "1"), Restrictions.Not(Restrictions.Eq("Result", "1")));
+                FilterDatesAndResult(criteria, Projections.Property("StartTime"), Restrictions.Eq("Result", "1"), Restrictions.Not(Restrictions.Eq("Result", "1")));
                 FilterDevice(criteria, "AndroidDevice", "SerialNumber");
                 criteria.Filter("WipeID", WipeId);
                 criteria.Filter("LicenseId", LicenseId);
@@ -451,7 +451,7 @@ namespace QueryTool
             }
             else if (type == typeof(IOSOperationLog))
             {
-                FilterDatesAndResult(criteria, "StartTime", Restrictions.Eq("Success", true), Restrictions.Eq("Success", false));
+                FilterDatesAndResult(criteria, Projections.Property("StartTime"), Restrictions.Eq("Success", true), Restrictions.Eq("Success", false));
                 FilterDevice(criteria, "IOSDevice", "Serial");
             }
             else if (type == typeof(IOSDevice))
@@ -461,16 +461,9 @@ namespace QueryTool
             }
             else if (type == typeof(ElvivexVolumeOperation))
             {
-                // The timestamp's column type reads only, so the dates are compared in SQL.
-                if (StartDate != DateTime.MinValue)
-                {
-                    criteria.Add(NHibernate.Criterion.Expression.Sql("{alias}.timestamp >= ?", StartDate, NHibernateUtil.DateTime));
-                }
-                if (EndDate != DateTime.MaxValue)
-                {
-                    criteria.Add(NHibernate.Criterion.Expression.Sql("{alias}.timestamp < ?", EndDate.Date.AddDays(1), NHibernateUtil.DateTime));
-                }
-                FilterDatesAndResult(criteria, null, Restrictions.Eq("Status", ElvivexOperationStatus.Success), Restrictions.Eq("Status", ElvivexOperationStatus.Failure));
+                // The timestamp's column type reads only, so the dates are compared with it cast
+                // to a plain date and time.
+                FilterDatesAndResult(criteria, Projections.Cast(NHibernateUtil.DateTime, Projections.Property("Timestamp")), Restrictions.Eq("Status", ElvivexOperationStatus.Success), Restrictions.Eq("Status", ElvivexOperationStatus.Failure));
                 FilterDevice(criteria, "Device", "SerialNumber");
                 criteria.Filter("Uid", WipeId);
                 if (!string.IsNullOrEmpty(LicenseId) || !string.IsNullOrEmpty(LicenseName))
@@ -495,15 +488,15 @@ namespace QueryTool
         /// The dates bound the start time, the end date taking in its whole day; the result picks
         /// one of the two restrictions.
         /// </summary>
-        private void FilterDatesAndResult(DetachedCriteria criteria, string timeProperty, ICriterion success, ICriterion failure)
+        private void FilterDatesAndResult(DetachedCriteria criteria, IProjection time, ICriterion success, ICriterion failure)
         {
-            if (timeProperty != null && StartDate != DateTime.MinValue)
+            if (StartDate != DateTime.MinValue)
             {
-                criteria.Add(Restrictions.Ge(timeProperty, StartDate));
+                criteria.Add(Restrictions.Ge(time, StartDate));
             }
-            if (timeProperty != null && EndDate != DateTime.MaxValue)
+            if (EndDate != DateTime.MaxValue)
             {
-                criteria.Add(Restrictions.Lt(timeProperty, EndDate.Date.AddDays(1)));
+                criteria.Add(Restrictions.Lt(time, EndDate.Date.AddDays(1)));
             }
             if (Result != OperationResult.Unknown)
             {
