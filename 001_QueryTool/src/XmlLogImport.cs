@@ -1008,11 +1008,6 @@ namespace QueryTool
                     }
                 }
 
-                log.Username = GetString(job["UserName"]);
-                log.CustomComputerId = GetString(job["ComputerID"]);
-                log.CustomField = GetString(job["CustomField"]);
-                log.Options = GetString(job["Options"]);
-
                 if (veriLog != null)
                 {
                     veriJob.NumberOfDrivesSelected = GetInt16(job["NumberOfDrivesSelected"]);
@@ -1046,6 +1041,10 @@ namespace QueryTool
                     {
                         log = new DiskOperationLog();
                     }
+                    log.Username = GetString(job["UserName"]);
+                    log.CustomComputerId = GetString(job["ComputerID"]);
+                    log.CustomField = GetString(job["CustomField"]);
+                    log.Options = GetString(job["Options"]);
 
                     DeviceIndex = GetAttributeInt16(dwOp, "DeviceIndex");
 

@@ -45,6 +45,18 @@ namespace QueryTool.Tests
         }
 
         [Fact]
+        public void EveryOperationOfEachJobKeepsItsJobsUserName()
+        {
+            TestDatabase.CreateAndSignIn(DbType.NAME_PSQL);
+
+            Assert.True(TestDatabase.Import(TestDatabase.Log("twojobs.xml"), out _, out _, out _));
+
+            Assert.Equal("dave", Single<DiskOperationLog>("UUID", "OP-A").Username);
+            Assert.Equal("dave", Single<DiskOperationLog>("UUID", "OP-B").Username);
+            Assert.Equal("erin", Single<DiskOperationLog>("UUID", "OP-C").Username);
+        }
+
+        [Fact]
         public void ImportsAnOlderSectionLogWithItsCustomFields()
         {
             TestDatabase.CreateAndSignIn(DbType.NAME_PSQL);
