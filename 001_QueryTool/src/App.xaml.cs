@@ -69,9 +69,9 @@ namespace QueryTool
                             break;
                         case AuthenticationResult.Failure:
                             shouldAuth = true;
-                            // ActiveRecord refuses a second initialization, so the flag is cleared
+                            // ActiveRecord and DbInitializer keep their first setup, so both are reset
                             // before the next sign-in attempt tries new connection data.
-                            ActiveRecordStarter.ResetInitializationFlag();
+                            DbInitializer.Reset();
                             break;
                         case AuthenticationResult.Cancel:
                             Application.Current.Shutdown();

@@ -42,8 +42,8 @@ namespace QueryTool
 
         public static bool Initialize(string host, string database, string username, string password, string type, bool ssl)
 		{
-			// After one successful call, later calls return true without reconfiguring. After a
-			// failure, the whole setup runs again.
+			// After one successful call, later calls return true without reconfiguring until Reset.
+			// After a failure, the whole setup runs again.
 			lock (_initLock)
 			{
 				if (IsInitialized)
@@ -74,8 +74,8 @@ namespace QueryTool
 				// the assembly.
 				ActiveRecordStarter.Initialize(Assembly.Load("QueryToolModels"), source);
 				
-				// Connect must come first because it sets IsInitialized, and CacheLookupTables
-				// checks that flag.
+				// Connect must come first because it sets IsInitialized and the schema version, and
+				// CacheLookupTables checks both.
 				Connect();
 
 				//cache the enum lookup tables to avoid multiple db queries
@@ -85,9 +85,20 @@ namespace QueryTool
 			}
 		}
 
+		/// <summary>
+		/// Clears this class's and ActiveRecord's flags, so the next Initialize connects with the
+		/// data it is given.
+		/// </summary>
+		public static void Reset()
+		{
+			ActiveRecordStarter.ResetInitializationFlag();
+			IsInitialized = false;
+		}
+
 		private static void CacheLookupTables()
 		{
-			if (IsInitialized)
+			// A database without the schema has no lookup tables to cache.
+			if (IsInitialized && WipeDriveDbVersion > 0)
 			{
 				using (new SessionScope(FlushAction.Never))
 				{

@@ -17,6 +17,20 @@ namespace QueryTool.Tests
             Assert.Equal(4, DbInitializer.ElvivexDbVersion);
         }
 
+        [Fact]
+        public void ADatabaseWithoutTheSchemaSignsInAtVersionZeroAndTheNextAttemptUsesItsOwnData()
+        {
+            string empty = TestDatabase.Create(DbType.NAME_PSQL, schema: false);
+            string loaded = TestDatabase.Create(DbType.NAME_PSQL);
+
+            Assert.True(TestDatabase.SignIn(DbType.NAME_PSQL, empty), DbInitializer.ErrorText);
+            Assert.Equal(0, DbInitializer.WipeDriveDbVersion);
+
+            Assert.True(TestDatabase.SignIn(DbType.NAME_PSQL, loaded), DbInitializer.ErrorText);
+            Assert.Equal(41, DbInitializer.WipeDriveDbVersion);
+            Assert.Equal(4, DbInitializer.ElvivexDbVersion);
+        }
+
         [Theory]
         [InlineData(DbType.NAME_PSQL)]
         [InlineData(DbType.NAME_MYSQL)]

@@ -1,7 +1,6 @@
 using System;
 using System.Data.Common;
 using System.IO;
-using Castle.ActiveRecord;
 using MySql.Data.MySqlClient;
 using Npgsql;
 using Xunit;
@@ -54,8 +53,8 @@ namespace QueryTool.Tests
             }
         }
 
-        /// <summary>Creates a new database from the schema file and returns its name.</summary>
-        public static string Create(string type)
+        /// <summary>Creates a new database, from the schema file unless told not to, and returns its name.</summary>
+        public static string Create(string type, bool schema = true)
         {
             string name = $"qt_test_{++count}";
             using (var server = Connect(type, null))
@@ -63,21 +62,24 @@ namespace QueryTool.Tests
                 Execute(server, $"DROP DATABASE IF EXISTS {name}");
                 Execute(server, $"CREATE DATABASE {name}");
             }
-            using (var db = Connect(type, name))
+            if (schema)
             {
-                Execute(db, File.ReadAllText(SchemaFile(type)));
+                using (var db = Connect(type, name))
+                {
+                    Execute(db, File.ReadAllText(SchemaFile(type)));
+                }
             }
             return name;
         }
 
         /// <summary>
         /// Signs in as the program does. DbInitializer and ActiveRecord keep their state for the
-        /// process, so both are reset first and each call really connects.
+        /// process, so both are reset first, as the sign-in loop does between attempts, and each call
+        /// really connects.
         /// </summary>
         public static bool SignIn(string type, string database, string password = Password)
         {
-            ActiveRecordStarter.ResetInitializationFlag();
-            typeof(DbInitializer).GetProperty(nameof(DbInitializer.IsInitialized)).SetValue(null, false);
+            DbInitializer.Reset();
             return DbInitializer.Initialize(Host, database, User, password, type, false);
         }
 
