@@ -46,14 +46,16 @@ namespace QueryTool.Controls
                 // Ties the record back to the open session so its lazy collections can load here.
                 log.Reattach();
                 // A stored pass count of 0 means it was not recorded. For WipeDrive logs it is
-                // derived from the pattern name instead. This changes the in-memory entity, and
-                // the text block is filled only on this path.
+                // derived from the pattern name instead. This changes the in-memory entity.
                 if (log.NumPasses == 0)
                 {
                     if (log.Tool.Contains("WipeDrive"))
                         log.NumPasses = Utils.GetPassesFromName(log.PatternName);
-                    titledTextBlockPasses.Text = log.NumPasses.ToString();
                 }
+                titledTextBlockPasses.Text = log.NumPasses.ToString();
+                // The NIST method types are lazy references, so they are read in this session.
+                titledTextBlockNISTMethod.Text = log.NISTMethodType?.Method;
+                titledTextBlockNISTRequiredMethod.Text = log.NISTRequiredMethodType?.Method;
 
                 if (jobUserFieldsGrid != null) jobUserFieldsGrid.Items.Clear();
                 // Job-based runs show their job user fields in the grid, while other runs show the
