@@ -53,10 +53,7 @@ namespace QueryTool
         [Option('v', "validate", HelpText = "Check the security codes of the logs.")]
         public bool ValidateSecurityCodes { get; set; }
     }
-}
 
-namespace QueryTool
-{
     [Verb("export", HelpText = "Export the successful disk logs that ended within the last seconds as reports.")]
     public class ExportOptions : ConnectionOptions
     {

@@ -405,7 +405,7 @@ namespace QueryTool
                 {
                     criteria.CreateAlias("DiskOperationType", "operationType").Add(Restrictions.Eq("operationType.Name", OperationType));
                 }
-                FilterDisk(criteria, "HardDisk");
+                FilterDisk(criteria);
                 foreach (var field in UserFields)
                 {
                     var jobs = DetachedCriteria.For<JobUserFields>()
@@ -507,11 +507,11 @@ namespace QueryTool
         /// <summary>
         /// The drive and computer serials of a disk log, through its hard disk.
         /// </summary>
-        private void FilterDisk(DetachedCriteria criteria, string diskProperty)
+        private void FilterDisk(DetachedCriteria criteria)
         {
             if (!string.IsNullOrEmpty(DiskSerial) || !string.IsNullOrEmpty(ComputerSerial))
             {
-                criteria.CreateAlias(diskProperty, "disk");
+                criteria.CreateAlias("HardDisk", "disk");
                 criteria.Filter("disk.Serial", DiskSerial);
                 if (!string.IsNullOrEmpty(ComputerSerial))
                 {

@@ -57,6 +57,16 @@ namespace Castle.ActiveRecord
 			return criteria.List<T>().ToArray();
 		}
 
+		private static DetachedCriteria Detached(ICriterion[] criteria)
+		{
+			var query = DetachedCriteria.For<T>();
+			foreach (var criterion in criteria)
+			{
+				query.Add(criterion);
+			}
+			return query;
+		}
+
 		public static T[] FindAll()
 		{
 			return FindAll(new ICriterion[0]);
@@ -69,15 +79,7 @@ namespace Castle.ActiveRecord
 
 		public static T[] FindAll(Order[] orders, params ICriterion[] criteria)
 		{
-			return Execute(typeof(T), session =>
-			{
-				var query = session.CreateCriteria(typeof(T));
-				foreach (var criterion in criteria)
-				{
-					query.Add(criterion);
-				}
-				return List(query, orders);
-			});
+			return FindAll(Detached(criteria), orders);
 		}
 
 		public static T[] FindAll(DetachedCriteria criteria, params Order[] orders)
@@ -97,15 +99,7 @@ namespace Castle.ActiveRecord
 
 		public static T FindFirst(Order[] orders, params ICriterion[] criteria)
 		{
-			return Execute(typeof(T), session =>
-			{
-				var query = session.CreateCriteria(typeof(T)).SetMaxResults(1);
-				foreach (var criterion in criteria)
-				{
-					query.Add(criterion);
-				}
-				return List(query, orders).FirstOrDefault();
-			});
+			return FindFirst(Detached(criteria), orders);
 		}
 
 		/// <summary>Throws when no row has the key.</summary>
