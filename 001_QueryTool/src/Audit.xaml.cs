@@ -64,10 +64,10 @@ namespace QueryTool
                 // scope before the PDF logger walks its lazy members.
                 using (var ss = new SessionScope(FlushAction.Never))
                 {
-                    Operations.ForEach(x => { x.Reattach(); });
-
                     try
                     {
+                        Operations.ForEach(x => { x.Reattach(); });
+
                         // A GUID file name keeps each report unique in the temp folder, and the
                         // file is opened with the default PDF viewer.
                         string outputFilePath = System.IO.Path.GetTempPath() + Guid.NewGuid().ToString() + ".pdf";
@@ -84,8 +84,7 @@ namespace QueryTool
                         MessageBox.Show(really.Message);
                     }
                 }
-                // The cursor is reset only after the scope closes, so an exception thrown outside
-                // the try leaves the wait cursor on.
+                // The cursor is reset after the scope closes.
                 this.Cursor = null;
             }
 
@@ -119,7 +118,8 @@ namespace QueryTool
                 if (!printerSettings.IsValid)
                 {
                     if (MessageBoxResult.Yes == MessageBox.Show("You don't have a valid printer. Would you like to set a default?", "No Printer", MessageBoxButton.YesNo))
-                        printDialog.ShowDialog();
+                        if (true == printDialog.ShowDialog())
+                            printerSettings.PrinterName = printDialog.PrintQueue.FullName;
                 }
 
                 // Validity is checked again because the operator may have declined or cancelled
@@ -227,9 +227,8 @@ namespace QueryTool
 
                         foreach (var o in Operations)
                         {
-                            // Success is copied from the operation as is, so the pass/fail banner
-                            // built from Audits follows the tool's own flag, not the result row
-                            // chosen below.
+                            // Success is copied from the operation as is; the pass/fail banner
+                            // follows the result row chosen below.
                             AuditLog log = new AuditLog { OperationUUID = o.UUID, Success = o.Success, HardDiskSerial = o.HardDisk.Serial, 
                                 AuditDateTime = DateTime.Now, UUID = Guid.NewGuid().ToString().ToUpper(), Username = userNameTextBox.Text};
 
@@ -252,7 +251,7 @@ namespace QueryTool
                             // For a computer, the date shown is taken from the first operation in
                             // the list, not necessarily the newest across all disks.
                             wipeDateLabel.Content = Operations[0].StartTime.ToString(dateFormat);
-                            bool bSuccess = Audits.All(x => x.Success);
+                            bool bSuccess = Audits.All(x => x.AuditLogResults.Id == (int)AuditResultTypes.eSuccess);
                             int nErrors = Operations.Sum(x => x.Errors);
                             int wipeCount = Operations.Count(x => x.Tool.Contains("WipeDrive"));
                             int veriCount = Operations.Count(x => x.Tool.Contains("VeriDrive"));
@@ -311,6 +310,8 @@ namespace QueryTool
             }
             catch (Exception really)
             {
+                // Audits of a failed lookup are not saved.
+                Audits.Clear();
                 MessageBox.Show(really.Message);
             }
             finally
@@ -323,13 +324,20 @@ namespace QueryTool
             {
                 CheckLogPath();
 
-                foreach (var log in Audits)
+                try
                 {
-                    AuditXmlLog xmlLog = new AuditXmlLog();
-                    // The XML file is written before the database save, so a failing flush can
-                    // still leave the XML file on disk.
-                    xmlLog.CreateXML(log, LogPath);
-                    log.SaveAndFlush();
+                    foreach (var log in Audits)
+                    {
+                        AuditXmlLog xmlLog = new AuditXmlLog();
+                        // The XML file is written before the database save, so a failing flush can
+                        // still leave the XML file on disk.
+                        xmlLog.CreateXML(log, LogPath);
+                        log.SaveAndFlush();
+                    }
+                }
+                catch (Exception really)
+                {
+                    MessageBox.Show(really.Message);
                 }
             }
         }

@@ -13,12 +13,11 @@ namespace QueryTool
         public object Convert(object value, Type type, object parameter, System.Globalization.CultureInfo culture)
         {
 
-            // Null, or a value that does not implement the non-generic ICollection (such as a bare
-            // IEnumerable), reaches the throw below instead of getting a visibility.
             if (value is ICollection collection)
                 return collection.Count == 0 ? Visibility.Collapsed : Visibility.Visible;
 
-            throw new NotImplementedException();
+            // Null counts as empty; a bare IEnumerable is visible when it yields an item.
+            return value is IEnumerable items && items.GetEnumerator().MoveNext() ? Visibility.Visible : Visibility.Collapsed;
         }
 
         public object ConvertBack(object value, Type type, object parameter, System.Globalization.CultureInfo culture)

@@ -58,12 +58,13 @@ namespace QueryTool
 
 		private void OnClickSetFilter(object sender, RoutedEventArgs e)
 		{
+			bool hadMobileFilter = QueryFilters.Instance.HasMobileFilter();
 			var dlg = new SearchFilter() { Owner = this };
 			if (dlg.ShowDialog() == true)
 			{
-				// The mobile grids are refreshed only when a mobile filter is set, so a
-				// desktop-only filter does not requery them.
-				RefreshFilters(QueryFilters.Instance.HasMobileFilter());
+				// The mobile grids are refreshed only when a mobile filter is set or was removed,
+				// so a desktop-only filter does not requery them.
+				RefreshFilters(hadMobileFilter || QueryFilters.Instance.HasMobileFilter());
 				SetFilterMessage();
 			}
 		}
@@ -108,7 +109,7 @@ namespace QueryTool
 		{
 			// Quick filters start from a cleared filter, so only the field entered in the dialog
 			// applies. The dialog result is ignored, so cancelling still leaves every filter
-			// cleared.
+			// cleared, and every grid, mobile ones included, is refreshed.
 			QueryFilters.Instance.Reset();
 
 			var dlg = new SearchFilter() { Owner = this };
@@ -117,7 +118,7 @@ namespace QueryTool
 			dlg.ShowDialog();
 
 			SetFilterMessage();
-			RefreshFilters();
+			RefreshFilters(true);
 			e.Handled = true;
 		}
 
@@ -130,7 +131,7 @@ namespace QueryTool
 			dlg.ShowDialog();
 
 			SetFilterMessage();
-			RefreshFilters();
+			RefreshFilters(true);
 			e.Handled = true;
 		}
 

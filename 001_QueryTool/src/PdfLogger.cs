@@ -637,6 +637,8 @@ namespace QueryTool
 			//Clean up
 			m_pdf.FreeDoc();
 			m_pdf = null;
+			// The watermark image belonged to the freed document.
+			m_watermark = null;
 			m_pages.Clear();
 			File.Delete(file);
 		}
@@ -1489,9 +1491,7 @@ namespace QueryTool
                 if (tempValue2 < lineY)
                 {
                     // A PNG watermark is loaded only by CreateWatermark; the phone and tablet
-                    // reports call DrawWatermark directly, so they draw whatever image an earlier
-                    // disk report on this instance left in m_watermark, or nothing if none was
-                    // loaded.
+                    // reports call DrawWatermark directly, so they draw none.
                     lineY = tempValue2;
                 }
 

@@ -220,8 +220,8 @@ namespace QueryTool
 
         /// <summary>
         /// Several pieces become an exact IN match. A single piece becomes a case-insensitive
-        /// contains match. A value made only of delimiters or line breaks yields no pieces, and
-        /// First() throws.
+        /// contains match. A value made only of delimiters or line breaks yields no pieces and
+        /// adds no restriction.
         /// </summary>
         public static void Filter(this DetachedCriteria criteria, string propertyName, string value)
         {
@@ -233,7 +233,7 @@ namespace QueryTool
                 {
                     criteria.Add(Restrictions.In(propertyName, split));
                 }
-                else
+                else if (split.Count == 1)
                 {
                     criteria.Add(new InsensitiveLikeExpression(propertyName, split.First(), MatchMode.Anywhere));
                 }

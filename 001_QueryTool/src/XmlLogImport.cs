@@ -48,6 +48,7 @@ namespace QueryTool
         private List<DiskOperationLog> logs;
 
         private PreTestLog preTestLog;
+        private List<PreTestLog> preTestLogs = new List<PreTestLog>();
 
         private HardwareTest hardwareTest;
 
@@ -234,11 +235,13 @@ namespace QueryTool
 
                         if (hardwareTestNode != null)
                         {
+                            // An Action report or an empty Jobs node leaves the list empty; the
+                            // report's own log then gives the times.
                             hardwareTest = new HardwareTest
                             {
                                 Computer = computer,
-                                TestTime = logs[0].StartTime,
-                                TestCompleteTime = logs[0].EndTime,
+                                TestTime = (logs.FirstOrDefault() ?? log).StartTime,
+                                TestCompleteTime = (logs.FirstOrDefault() ?? log).EndTime,
                             };
                             ParseHardwareTestNode(hardwareTestNode);
 
@@ -302,10 +305,8 @@ namespace QueryTool
 
                             if (validateSecurityCodes)
                             {
-                                if (l.SecurityCode.Length > 0)
-                                {
-                                    bValidLog = CheckLogValidity(l);
-                                }
+                                // A log without a security code cannot be verified.
+                                bValidLog = CheckLogValidity(l);
                             }
 
                             if (bValidLog == false)
@@ -463,6 +464,13 @@ namespace QueryTool
                     case "UserFields":
                         userfields = new CustomFields();
                         userfields.Initialize();
+                        // Each UserField fills the name and value slots of its index.
+                        foreach (XmlNode field in node.ChildNodes)
+                        {
+                            int fieldIndex = GetAttributeInt32(field, "index");
+                            userfields.GetType().GetProperty(string.Format("UserName{0}", fieldIndex))?.SetValue(userfields, GetString(field["Name"]), null);
+                            userfields.GetType().GetProperty(string.Format("User{0}", fieldIndex))?.SetValue(userfields, GetString(field["Value"]), null);
+                        }
                         break;
 
                     case "UUID":
@@ -1215,6 +1223,10 @@ namespace QueryTool
                             OperationStatus = ActiveRecordMediator<OperationStatus>.FindByPrimaryKey(id),
                             DiskOperationLog = log
                         };
+                    }
+                    if (preTestLog != null)
+                    {
+                        preTestLogs.Add(preTestLog);
                     }
 
                     log.SectorsOverwritten = GetInt64(dwOp["SectorsOverwritten"], -1);
@@ -2259,9 +2271,10 @@ namespace QueryTool
                             vCurrentLog.Save();
                         }
 
-                        if (preTestLog != null)
+                        // Each operation saves only its own pre-test.
+                        foreach (PreTestLog preTest in preTestLogs.Where(pre => pre.DiskOperationLog == currentLog))
                         {
-                            preTestLog.Save();
+                            preTest.Save();
                         }
 
                         if (currentLog.SmartInfo != null && currentLog.SmartInfo.Count > 0)
@@ -2829,6 +2842,8 @@ namespace QueryTool
                 if (devices.Count() > 0)
                 {
                     bNew = true;
+                    // The log belongs to the stored device, not to the unsaved copy parsed from the file.
+                    iLog.IOSDevice = devices[0];
   
                     crit.Clear();
                     TimeSpan Span = new TimeSpan(0, 1, 0); // 1 minute

@@ -577,9 +577,7 @@ namespace QueryTool {
 
           ele.AppendChild(CreateElement("DriveErrorsDetected", jobRecord.Errors.ToString()));
 
-          // Both DCOLocked and DCORemoved are written from DcoRemoved, so the two elements always
-          // carry the same value.
-          ele.AppendChild(CreateElement("DCOLocked", jobRecord.DcoRemoved ? "Yes" : "No"));
+          ele.AppendChild(CreateElement("DCOLocked", jobRecord.DcoLocked ? "Yes" : "No"));
           ele.AppendChild(CreateElement("DCOLockRemoved", jobRecord.DcoLockRemoved ? "Yes" : "No"));
           ele.AppendChild(CreateElement("DCOFound", jobRecord.DcoFound ? "Yes" : "No"));
           ele.AppendChild(CreateElement("DCORemoved", jobRecord.DcoRemoved ? "Yes" : "No"));
@@ -656,10 +654,8 @@ namespace QueryTool {
           ele.AppendChild(CreateElement("IsSSD", jobRecord.HardDisk.IsSSD ? "Yes" : "No"));
           ele.AppendChild(CreateElement("DriveMediaType", jobRecord.HardDisk.DriveMediaType.OrDefault("Unavailable")));
           ele.AppendChild(CreateElement("SSDPercentageOfLifeUsed", jobRecord.SSDPercentageOfLifeUsed.ToString()));
-          // The life-remaining estimate comes from the given operation, not from jobRecord. In a
-          // consolidated report every Operation therefore shows the same estimate.
-          ele.AppendChild(CreateElement("EstimatedLifeRemaining", operation.LifeRemainingEstimation));
-          ele.AppendChild(CreateElement("EstimatedLifeRemainingReason", operation.LifeRemainingEstimationExplanation));
+          ele.AppendChild(CreateElement("EstimatedLifeRemaining", jobRecord.LifeRemainingEstimation));
+          ele.AppendChild(CreateElement("EstimatedLifeRemainingReason", jobRecord.LifeRemainingEstimationExplanation));
 
           // The TpmAction element is written only when a TPM action exists, with its Id as an
           // attribute and its Name as text.

@@ -146,7 +146,8 @@ namespace QueryTool.Tests
                 Assert.True(log.Success);
                 Assert.Equal(new DateTime(2024, 3, 1, 10, 0, 0), log.StartTime);
                 Assert.Equal(new[] { "OP-A", "OP-B" }, ActiveRecordMediator<DiskOperationLog>.FindAllByProperty("JobUUID", "JOB-2").Select(l => l.UUID).OrderBy(u => u));
-                Assert.False(Find<DiskOperationLog>("UUID", "OP-B").Success);
+                var second = Find<DiskOperationLog>("UUID", "OP-B");
+                Assert.Equal((false, true, false, "80%"), (second.Success, second.DcoLocked, second.DcoRemoved, second.LifeRemainingEstimation));
             }
         }
 

@@ -45,7 +45,7 @@ namespace QueryTool.Tests
         }
 
         [Fact]
-        public void EveryOperationOfEachJobKeepsItsJobsUserName()
+        public void EveryOperationOfEachJobKeepsItsJobsUserNameAndItsOwnPreTest()
         {
             TestDatabase.CreateAndSignIn(DbType.NAME_PSQL);
 
@@ -54,6 +54,9 @@ namespace QueryTool.Tests
             Assert.Equal("dave", Single<DiskOperationLog>("UUID", "OP-A").Username);
             Assert.Equal("dave", Single<DiskOperationLog>("UUID", "OP-B").Username);
             Assert.Equal("erin", Single<DiskOperationLog>("UUID", "OP-C").Username);
+            Assert.Equal(100, Single<DiskOperationLog>("UUID", "OP-A").PreTestLog.SectorsRead);
+            Assert.Equal(200, Single<DiskOperationLog>("UUID", "OP-B").PreTestLog.SectorsRead);
+            Assert.Null(Single<DiskOperationLog>("UUID", "OP-C").PreTestLog);
         }
 
         [Fact]
@@ -80,6 +83,23 @@ namespace QueryTool.Tests
         }
 
         [Fact]
+        public void ImportsAnActionLogWithItsUserFields()
+        {
+            TestDatabase.CreateAndSignIn(DbType.NAME_PSQL);
+
+            TestDatabase.Import("action.xml");
+
+            using (new SessionScope())
+            {
+                var log = Single<DiskOperationLog>("UUID", "ACT-1");
+                Assert.Equal("DSK-X", log.HardDisk.Serial);
+                Assert.Equal(("Bay", "4"), (Assert.Single(log.CustomFields).UserName1, log.CustomFields[0].User1));
+                var field = Assert.Single(log.JobFields);
+                Assert.Equal(("Bay", "4"), (field.FieldName, field.FieldValue));
+            }
+        }
+
+        [Fact]
         public void ImportsAVeriDriveLogWithItsJobInfo()
         {
             TestDatabase.CreateAndSignIn(DbType.NAME_PSQL);
@@ -99,6 +119,21 @@ namespace QueryTool.Tests
         }
 
         [Fact]
+        public void ImportsAHardwareOnlyReportWithItsHardwareTest()
+        {
+            TestDatabase.CreateAndSignIn(DbType.NAME_PSQL);
+
+            TestDatabase.Import("hardwaretest.xml");
+
+            using (new SessionScope())
+            {
+                var test = Assert.Single(ActiveRecordMediator<HardwareTest>.FindAll());
+                Assert.Equal("PC-400", test.Computer.ComputerSerial);
+                Assert.Equal(("Memory", "Ram", "Passed"), (test.SubTests[0].Type, test.SubTests[0].Name, test.SubTests[0].Result));
+            }
+        }
+
+        [Fact]
         public void ImportsAnIOSLog()
         {
             TestDatabase.CreateAndSignIn(DbType.NAME_PSQL);
@@ -111,6 +146,11 @@ namespace QueryTool.Tests
             Assert.Equal(new DateTime(2024, 4, 1, 9, 10, 0), log.EndTime);
             Assert.Equal("IPH-1", log.IOSDevice.Serial);
             Assert.Equal("350000000000001", log.IOSDevice.IMEI);
+
+            string later = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
+            File.WriteAllText(later, File.ReadAllText(TestDatabase.Log("ios.xml")).Replace("IOS-1", "IOS-2").Replace("T09:", "T15:"));
+            Assert.True(TestDatabase.Import(later, out _, out _, out _));
+            Assert.Equal(Assert.Single(ActiveRecordMediator<IOSDevice>.FindAll()).Id, Single<IOSOperationLog>("UUID", "IOS-2").IOSDevice.Id);
         }
 
         [Fact]
@@ -201,11 +241,16 @@ namespace QueryTool.Tests
         }
 
         [Fact]
-        public void ALogWhoseSecurityCodeDoesNotMatchIsNotStored()
+        public void ALogWhoseSecurityCodeDoesNotMatchOrIsMissingIsNotStored()
         {
             TestDatabase.CreateAndSignIn(DbType.NAME_PSQL);
 
             Assert.True(TestDatabase.Import(TestDatabase.Log("jobs.xml"), out _, out bool valid, out _, validate: true));
+
+            Assert.False(valid);
+            Assert.Empty(ActiveRecordMediator<DiskOperationLog>.FindAll());
+
+            Assert.True(TestDatabase.Import(TestDatabase.Log("twodisks.xml"), out _, out valid, out _, validate: true));
 
             Assert.False(valid);
             Assert.Empty(ActiveRecordMediator<DiskOperationLog>.FindAll());

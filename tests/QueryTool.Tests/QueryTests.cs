@@ -120,6 +120,8 @@ namespace QueryTool.Tests
 
             Filters.DiskSerial = "DSK-1,VD-DSK";
             Assert.Equal(new[] { 2, 2, 2, 1, 1, 1, 1, 2, 2 }, Counts());
+            Filters.DiskSerial = ",";
+            Assert.Equal(All, Counts());
 
             Filters.Reset();
             Filters.ComputerSerial = "PC-200";
