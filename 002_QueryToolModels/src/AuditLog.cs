@@ -30,7 +30,7 @@ namespace QueryToolModels
         /// Loaded by a separate select only when first read; saving an audit log never writes the
         /// result row.
         /// </summary>
-        [BelongsTo("AuditLogResultsId", Lazy = FetchWhen.OnInvocation, Fetch=FetchEnum.Select, Cascade = CascadeEnum.None)]
+        [BelongsTo("AuditLogResultsId", Lazy = FetchWhen.OnInvoke, Fetch=FetchEnum.Select, Cascade = CascadeEnum.None)]
         public virtual AuditLogResults AuditLogResults { get; set; }
 
         [Property]

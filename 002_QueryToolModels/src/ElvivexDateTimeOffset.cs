@@ -19,12 +19,12 @@ namespace QueryToolModels
         public bool IsMutable { get { return false; } }
 
         /// <summary>
-        /// A null first value is never equal, even to another null.
+        /// A null column is held as the default DateTime by the property, so null equals null and
+        /// that default, and a record with a null date is not taken as changed.
         /// </summary>
         public new bool Equals(object x, object y)
         {
-            if (x == null) return false;
-            return x.Equals(y);
+            return (x ?? default(DateTime)).Equals(y ?? default(DateTime));
         }
 
         public int GetHashCode(object x)

@@ -112,11 +112,7 @@ namespace QueryToolModels
         FindMyiPhone = 5,
         [System.ComponentModel.Description("Stolen check")]
         StolenCheck = 6,
-        /// <summary>
-        /// Accounts and Dep both carry the label "DEP", so a label lookup cannot tell these two
-        /// checks apart.
-        /// </summary>
-        [System.ComponentModel.Description("DEP")]
+        [System.ComponentModel.Description("Accounts")]
         Accounts = 7,
         [System.ComponentModel.Description("Root check")]
         RootedDevice = 8,

@@ -7,8 +7,8 @@ using System.Collections.Generic;
 namespace QueryToolModels
 {
     /// <summary>
-    /// Maps one imported phone-erasure operation. Licence, user and device cascade all operations,
-    /// so saving or deleting an operation reaches those shared rows too.
+    /// Maps one imported phone-erasure operation. Saving an operation reaches its licence, user
+    /// and device; deleting it does not, as other operations share those rows.
     /// </summary>
     [ActiveRecord("ps_operation", Lazy = true, Cache = CacheEnum.NonStrictReadWrite, Mutable = true)]
     public class ElvivexOperation : WcModel<ElvivexOperation>
@@ -22,13 +22,13 @@ namespace QueryToolModels
         [Property("type")]
         public virtual ElvivexOperationType Type { get; set; }
 
-        [BelongsTo("license_id", Lazy = FetchWhen.OnInvoke, Cascade = CascadeEnum.All)]
+        [BelongsTo("license_id", Lazy = FetchWhen.OnInvoke, Cascade = CascadeEnum.SaveUpdate)]
         public virtual ElvivexLicense License { get; set; }
 
-        [BelongsTo("user_id", Lazy = FetchWhen.OnInvoke, Cascade = CascadeEnum.All)]
+        [BelongsTo("user_id", Lazy = FetchWhen.OnInvoke, Cascade = CascadeEnum.SaveUpdate)]
         public virtual ElvivexUser User { get; set; }
 
-        [BelongsTo("device_id", Lazy = FetchWhen.OnInvoke, Cascade = CascadeEnum.All)]
+        [BelongsTo("device_id", Lazy = FetchWhen.OnInvoke, Cascade = CascadeEnum.SaveUpdate)]
         public virtual ElvivexDevice Device { get; set; }
 
         /// <summary>

@@ -7,7 +7,8 @@ namespace QueryToolModels
 {
     /// <summary>
     /// Timestamp uses the read-only date type, so saving this entity throws. Linked license, user
-    /// and device are joined in one query and cascade all operations.
+    /// and device are joined in one query; saves reach them, deletes do not, as other operations
+    /// share them.
     /// </summary>
     [ActiveRecord("ps_volume_operation", Lazy = true, Cache = CacheEnum.NonStrictReadWrite, Mutable = true)]
     public class ElvivexVolumeOperation : WcModel<ElvivexVolumeOperation>
@@ -18,13 +19,13 @@ namespace QueryToolModels
         [Property("uid")]
         public virtual string Uid { get; set; }
 
-        [BelongsTo("license_id", Lazy = FetchWhen.OnInvocation, Fetch = FetchEnum.Join, Cascade = CascadeEnum.All)]
+        [BelongsTo("license_id", Lazy = FetchWhen.OnInvoke, Fetch = FetchEnum.Join, Cascade = CascadeEnum.SaveUpdate)]
         public virtual ElvivexLicense License { get; set; }
 
-        [BelongsTo("user_id", Lazy = FetchWhen.OnInvocation, Fetch = FetchEnum.Join, Cascade = CascadeEnum.All)]
+        [BelongsTo("user_id", Lazy = FetchWhen.OnInvoke, Fetch = FetchEnum.Join, Cascade = CascadeEnum.SaveUpdate)]
         public virtual ElvivexUser User { get; set; }
 
-        [BelongsTo("device_id", Lazy = FetchWhen.OnInvocation, Fetch = FetchEnum.Join, Cascade = CascadeEnum.All)]
+        [BelongsTo("device_id", Lazy = FetchWhen.OnInvoke, Fetch = FetchEnum.Join, Cascade = CascadeEnum.SaveUpdate)]
         public virtual ElvivexDevice Device { get; set; }
 
         [Property("timestamp", ColumnType = "QueryToolModels.ElvivexDateTimeOffset, QueryToolModels")]
@@ -65,13 +66,13 @@ namespace QueryToolModels
         /// <summary>
         /// These links join on the operation uid instead of its id; the column holds the uid text.
         /// </summary>
-        [BelongsTo("verify_operation_uid", PropertyRef = "Uid", Lazy = FetchWhen.OnInvocation, Fetch = FetchEnum.Join, Cascade = CascadeEnum.All)]
+        [BelongsTo("verify_operation_uid", PropertyRef = "Uid", Lazy = FetchWhen.OnInvoke, Fetch = FetchEnum.Join, Cascade = CascadeEnum.All)]
         public virtual ElvivexOperation VerifyOperation { get; set; }
 
-        [BelongsTo("diagnostics_operation_uid", PropertyRef = "Uid", Lazy = FetchWhen.OnInvocation, Fetch = FetchEnum.Join, Cascade = CascadeEnum.All)]
+        [BelongsTo("diagnostics_operation_uid", PropertyRef = "Uid", Lazy = FetchWhen.OnInvoke, Fetch = FetchEnum.Join, Cascade = CascadeEnum.All)]
         public virtual ElvivexOperation DiagnosticsOperation { get; set; }
 
-        [BelongsTo("erasure_operation_uid", PropertyRef = "Uid", Lazy = FetchWhen.OnInvocation, Fetch = FetchEnum.Join, Cascade = CascadeEnum.All)]
+        [BelongsTo("erasure_operation_uid", PropertyRef = "Uid", Lazy = FetchWhen.OnInvoke, Fetch = FetchEnum.Join, Cascade = CascadeEnum.All)]
         public virtual ElvivexOperation ErasureOperation { get; set; }
 
         /// <summary>

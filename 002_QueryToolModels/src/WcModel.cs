@@ -48,8 +48,8 @@ namespace QueryToolModels
             }
             else
             {
-                // A non-proxy object is reported as connected without checking any session.
-                return true;
+                // A non-proxy object is connected when the open scope's session holds it.
+                return ActiveRecordBase.holder.ThreadScopeInfo.HasInitializedScope && ActiveRecordBase.holder.CreateSession(typeof(T)).Contains(this);
             }
         }
     }

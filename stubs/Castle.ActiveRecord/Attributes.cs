@@ -7,7 +7,7 @@ namespace Castle.ActiveRecord
 {
 	public enum CacheEnum { Undefined, ReadOnly, ReadWrite, NonStrictReadWrite }
 
-	public enum FetchWhen { Immediate, OnInvoke, OnInvocation = OnInvoke }
+	public enum FetchWhen { Immediate, OnInvoke }
 
 	public enum FetchEnum { Unspecified, Select, Join }
 

@@ -82,6 +82,26 @@ namespace QueryTool.Tests
         }
 
         [Fact]
+        public void AReportOfALogReadInAnEarlierSessionReattachesItsComputer()
+        {
+            TestDatabase.Import("jobs.xml");
+            DiskOperationLog log;
+            using (new SessionScope(FlushAction.Never))
+            {
+                log = Find<DiskOperationLog>("UUID", "OP-1");
+            }
+            string file = Path.Combine(folder, "earlier.html");
+
+            using (new SessionScope(FlushAction.Never))
+            {
+                log.Reattach();
+                HtmlLog.Create(log, new LogOptions { Type = ReportType.Html, Hardware = HardwareDetails.Full }, file);
+            }
+
+            Assert.Contains("Hardware Information", File.ReadAllText(file));
+        }
+
+        [Fact]
         public void WritesMobileLogPdfs()
         {
             TestDatabase.Import("ios.xml", "android.xml");

@@ -1,6 +1,7 @@
 using System;
 using System.Data.Common;
 using System.Linq;
+using Castle.ActiveRecord;
 using QueryToolModels;
 using Xunit;
 
@@ -13,10 +14,11 @@ namespace QueryTool.Tests
     public class QueryTests
     {
         private static QueryFilters Filters => QueryFilters.Instance;
+        private readonly string database;
 
         public QueryTests()
         {
-            string database = TestDatabase.CreateAndSignIn(DbType.NAME_PSQL);
+            database = TestDatabase.CreateAndSignIn(DbType.NAME_PSQL);
             TestDatabase.Import("jobs.xml", "twodisks.xml", "section.xml", "veridrive.xml", "ios.xml", "android.xml");
             using (var db = TestDatabase.Connect(DbType.NAME_PSQL, database))
             {
@@ -77,6 +79,21 @@ namespace QueryTool.Tests
             Assert.Equal("IPH-1", Assert.Single(Filters.GetPage<IOSDevice>(0, 10)).Serial);
             Assert.Equal(new[] { "UID-2", "UID-1" }, Filters.GetPage<ElvivexVolumeOperation>(0, 10).Select(o => o.Uid));
             Assert.Equal(new[] { "DEV-2", "DEV-1" }, Filters.GetPage<ElvivexDevice>(0, 10).Select(d => d.DeviceId));
+        }
+
+        [Fact]
+        public void AMobileOperationWithoutATimestampIsNotTakenAsChanged()
+        {
+            using (var db = TestDatabase.Connect(DbType.NAME_PSQL, database))
+            {
+                TestDatabase.Execute(db, "UPDATE ps_volume_operation SET timestamp = NULL WHERE id = 2");
+            }
+
+            // The scope flushes when it closes, and the timestamp's type cannot be written.
+            using (new SessionScope())
+            {
+                Assert.Equal(2, Filters.GetPage<ElvivexVolumeOperation>(0, 10).Length);
+            }
         }
 
         [Fact]
