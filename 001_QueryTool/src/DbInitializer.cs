@@ -51,6 +51,8 @@ namespace QueryTool
 					return true;
 				}
 				var config = GetConfigProperties(BuildConnectionString(type, host, database, username, password, ssl), type);
+				// Each attempt impersonates only for its own domain user.
+				_impersonateDomain = _impersonateUsername = _impersonatePassword = "";
 				if( type.Equals(DbType.NAME_MSSQL, StringComparison.OrdinalIgnoreCase) && username.Contains("\\"))
                 {
 					// if the username contains a backslash then it should be split
@@ -123,7 +125,9 @@ namespace QueryTool
 			IsInitialized = true;
 			try
 			{
-
+				// The impersonation of an earlier attempt ends before this one connects.
+				_impersonator?.Dispose();
+				_impersonator = null;
                 if( !String.IsNullOrEmpty(_impersonateUsername))
                 {
 					// Impersonation starts before the first session opens, so the connection is

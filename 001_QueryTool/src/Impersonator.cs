@@ -18,7 +18,7 @@ namespace QueryTool
     /// Runs the current thread as another Windows user from construction on, so that a SQL Server
     /// connection with integrated security signs in as that user.
     /// </summary>
-    public class Impersonator
+    public class Impersonator : IDisposable
     {
         private readonly WindowsImpersonationContext _context;
 
@@ -52,6 +52,14 @@ namespace QueryTool
                     Win32NativeMethods.CloseHandle(duplicate);
                 }
             }
+        }
+
+        /// <summary>
+        /// Ends the impersonation, so the thread runs as its own user again.
+        /// </summary>
+        public void Dispose()
+        {
+            _context.Dispose();
         }
     }
 }

@@ -211,10 +211,16 @@ namespace QueryTool
 				// Reattaches the detached computer to a fresh session with LockMode.None, so no
 				// version check runs, before it is displayed. The session is released afterwards.
 				var session = ActiveRecordMediator.GetSessionFactoryHolder().CreateSession(typeof(Computer));
-				var computer = disk.Computer;
-				session.Lock(computer, LockMode.None);
-				DisplayComputer(disk.Computer);
-				ActiveRecordMediator.GetSessionFactoryHolder().ReleaseSession(session);
+				try
+				{
+					var computer = disk.Computer;
+					session.Lock(computer, LockMode.None);
+					DisplayComputer(disk.Computer);
+				}
+				finally
+				{
+					ActiveRecordMediator.GetSessionFactoryHolder().ReleaseSession(session);
+				}
 			}
 		}
 

@@ -378,7 +378,8 @@ namespace QueryTool
                 if (options.Hardware != QueryTool.Logging.HardwareDetails.CurrentDiskOnly)
                 {
 					HardDisk disk = operation.HardDisk;
-					string sLine = string.Format("{0} - Vendor: {1}, Model: {2}, Serial: {3}, Size: {4} GB", disk.SystemIndex, disk.Vendor, disk.Product, disk.Serial, disk.Gigabytes);
+					// The drive is numbered 1-based, as in the drive list.
+					string sLine = string.Format("{0} - Vendor: {1}, Model: {2}, Serial: {3}, Size: {4} GB", disk.SystemIndex + 1, disk.Vendor, disk.Product, disk.Serial, disk.Gigabytes);
 					if (0 < operation.SmartOverallPre.Length)
 					{
 						sLine += string.Format(", Pre-wipe SMART health status: {0}", operation.SmartOverallPre);
@@ -577,7 +578,7 @@ namespace QueryTool
                                 fieldIndex++;
                             }
                         }
-                        if (0 < str.Length) { ShowInfoLine(ref pageY, "Target Drive", str, ref bGreyBackground); }
+                        if (0 < str.Length) { ShowInfoLine(ref pageY, "User Fields", str, ref bGreyBackground); }
                     }
                 }
                 // The Short level adds a machine block with vendor, model, serial and the first

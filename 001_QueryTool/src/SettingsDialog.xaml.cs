@@ -17,8 +17,8 @@ namespace QueryTool
         public SettingsDialog()
         {
             InitializeComponent();
-            Initialize();
             pathTextBox.Text = QueryTool.Properties.Settings.Default.LogPath;
+            Initialize();
         }
 
         private void Initialize()

@@ -2178,19 +2178,18 @@ namespace QueryTool
                                         TimeSpan Span = new TimeSpan(0, 1, 0); // 1 minute
                                         DateTime lowerS = new DateTime(currentLog.StartTime.Ticks); //Copy by value
                                         DateTime upperS = new DateTime(currentLog.StartTime.Ticks); //Copy by value
-                                        // Bellow lines are useless since they don't change the variables.
-                                        // --- as DateTime object is immutable! ---
+                                        // DateTime is immutable, so the widened bounds are assigned.
                                         if (lowerS != DateTime.MinValue)
                                         {
-                                            lowerS.Subtract(Span);
+                                            lowerS = lowerS.Subtract(Span);
                                         }
                                         if (upperS != DateTime.MaxValue)
                                         {
-                                            upperS.Add(Span);
+                                            upperS = upperS.Add(Span);
                                         }
-                                        /// -------------------------
-                                        crit.Add(Restrictions.Le("StartTime", lowerS));
-                                        crit.Add(Restrictions.Ge("StartTime", upperS));
+                                        crit.Add(Restrictions.Ge("StartTime", lowerS));
+                                        crit.Add(Restrictions.Le("StartTime", upperS));
+                                        crit.Add(Restrictions.Eq("HardDisk.Id", currentLog.HardDisk.Id));
 
                                         IEnumerable<DiskOperationLog> dLog =
                                                 ActiveRecordMediator<DiskOperationLog>.FindAll(crit.ToArray());
@@ -2849,13 +2848,12 @@ namespace QueryTool
                     TimeSpan Span = new TimeSpan(0, 1, 0); // 1 minute
                     DateTime lowerS = new DateTime(iLog.StartTime.Ticks); //Copy by value
                     DateTime upperS = new DateTime(iLog.StartTime.Ticks); //Copy by value
-                    // Bellow lines are useless since they don't change the variables.
-                    // --- as DateTime object is immutable! ---
-                    lowerS.Subtract(Span);
-                    upperS.Add(Span);
-                    /// -------------------------
-                    crit.Add(Restrictions.Le("StartTime", lowerS));
-                    crit.Add(Restrictions.Ge("StartTime", upperS));
+                    // DateTime is immutable, so the widened bounds are assigned.
+                    lowerS = lowerS.Subtract(Span);
+                    upperS = upperS.Add(Span);
+                    crit.Add(Restrictions.Ge("StartTime", lowerS));
+                    crit.Add(Restrictions.Le("StartTime", upperS));
+                    crit.Add(Restrictions.Eq("IOSDevice.Id", devices[0].Id));
 
                     IEnumerable<IOSOperationLog> das = ActiveRecordMediator<IOSOperationLog>.FindAll(crit.ToArray());
                     if (das.Count() > 0)

@@ -224,9 +224,10 @@ namespace QueryTool.Controls
                     titledTextBlockPreSmart.Visibility = Visibility.Visible;
                     titledTextBlockPostSmart.Visibility = Visibility.Visible;
                     buttonSmartDetails.Visibility = Visibility.Visible;
-                    titledTextBlockJobUserFields.Visibility = Visibility.Visible;
+                    // The job fields keep the either-or choice made with the custom fields above.
+                    titledTextBlockJobUserFields.Visibility = (log.JobUUID.Length > 0) ? Visibility.Visible : Visibility.Collapsed;
                     titledTextBlockLogResults.Visibility = Visibility.Visible;
-                    jobUserFieldsGrid.Visibility = Visibility.Visible;
+                    jobUserFieldsGrid.Visibility = (log.JobUUID.Length > 0) ? Visibility.Visible : Visibility.Collapsed;
                     titledTextBlockPattern.Visibility = Visibility.Visible;
                     titledTextBlockSectorsVerified.Visibility = Visibility.Visible;
                     titledTextBlockNISTMethod.Visibility = Visibility.Visible;
