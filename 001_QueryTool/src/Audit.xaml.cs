@@ -71,8 +71,8 @@ namespace QueryTool
                         // A GUID file name keeps each report unique in the temp folder, and the
                         // file is opened with the default PDF viewer.
                         string outputFilePath = System.IO.Path.GetTempPath() + Guid.NewGuid().ToString() + ".pdf";
-                        Logging.LogOptions options = new Logging.LogOptions() { Format = AuditType == AuditTypes.HardDisk ? Logging.ReportFormat.eSingle : Logging.ReportFormat.eMultiple, 
-                            Hardware = AuditType == AuditTypes.HardDisk ? Logging.HardwareDetails.eHardDisk : Logging.HardwareDetails.eComputer };
+                        Logging.LogOptions options = new Logging.LogOptions() { Format = AuditType == AuditTypes.HardDisk ? Logging.ReportFormat.Standard : Logging.ReportFormat.Consolidated, 
+                            Hardware = AuditType == AuditTypes.HardDisk ? Logging.HardwareDetails.CurrentDiskOnly : Logging.HardwareDetails.Full };
 
                         PdfLogger log = new PdfLogger();
                         log.Create(Operations[0], options, outputFilePath);

@@ -757,7 +757,7 @@ namespace QueryTool
 			}
 
 			//Add hard drives to list, including any RAID enclosures
-			if (options.Hardware > HardwareDetails.Minimal)
+			if (options.Hardware > HardwareDetails.Short)
 			{
 				foreach (QueryToolModels.HardDisk disk in computer.HardDisks)
 				{

@@ -129,9 +129,9 @@ namespace QueryTool
 			
 			bool bGreyBackground = true;
             // These levels produce the condensed two-column layout. The remaining levels,
-            // CurrentDiskOnly and Short plus any others between None and AllDisks, produce the
+            // CurrentDiskOnly and Short plus any others between None and Full, produce the
             // line-by-line layout in the else branch.
-            if (options.Hardware >= QueryTool.Logging.HardwareDetails.AllDisks ||
+            if (options.Hardware >= QueryTool.Logging.HardwareDetails.Full ||
                 options.Hardware == QueryTool.Logging.HardwareDetails.NoDisks ||
                 options.Hardware == QueryTool.Logging.HardwareDetails.None)
             {
@@ -166,7 +166,7 @@ namespace QueryTool
                     ShowCondenseSection(ref pageY, ref bGreyBackground, opInfo, mid);
                     PrintHorizontalRule(ref pageY, width);
                 }
-                // The hardware block is shown for AllDisks and above and for NoDisks, but not for
+                // The hardware block is shown for Full and above and for NoDisks, but not for
                 // None.
                 if (options.Hardware != QueryTool.Logging.HardwareDetails.None)
                 {

@@ -33,10 +33,7 @@ namespace QueryTool.Logging
         /// <summary>
         ///     Show all disk info, all smart info, and even vendor info.
         /// </summary>
-        Extended,
-
-        // Other names of the levels above, as the writers and the audit compare them.
-        AllDisks = Full, Minimal = Short, eHardDisk = CurrentDiskOnly, eComputer = Full
+        Extended
     }
 
 }

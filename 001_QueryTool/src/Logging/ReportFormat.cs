@@ -13,9 +13,6 @@ namespace QueryTool.Logging
         /// <summary>
         ///     Report a row showing possible results for each query field.
         /// </summary>
-        Consolidated,
-
-        // Other names: one operation's report, or every operation of its job.
-        eSingle = Standard, eMultiple = Consolidated
+        Consolidated
     }
 }
