@@ -23,12 +23,12 @@ namespace QueryTool
         /// <summary>
         /// This is the minimum accepted schema version; newer versions pass without a warning.
         /// </summary>
-        private const int @SUPPORTED_SCHEMA_VERSION = 41;
+        private const int SUPPORTED_SCHEMA_VERSION = 41;
         /// <summary>
         /// This is the newest expected version. A newer one only produces a warning and still signs
         /// in; older ones are not checked.
         /// </summary>
-        private const int @SUPPORTED_ELVIVEX_SCHEMA_VERSION = 4;
+        private const int SUPPORTED_ELVIVEX_SCHEMA_VERSION = 4;
 
         private void Application_Startup(object sender, StartupEventArgs e)
         {

@@ -207,8 +207,8 @@ namespace QueryTool
 			// remains visible to the caller after this method returns.
 			if( operation.Tool.Contains( "Windows" ) )
 			{
-				Version v190 = new Version( 1, 9, 3 );
-				if( Utils.GetVersionStringAsVersion( operation.Tool ).CompareTo( v190 ) < 0 )
+				Version v193 = new Version( 1, 9, 3 );
+				if( Utils.GetVersionStringAsVersion( operation.Tool ).CompareTo( v193 ) < 0 )
 				{
 					options.Hardware = HardwareDetails.None;
 				}

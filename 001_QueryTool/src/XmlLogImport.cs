@@ -1002,13 +1002,13 @@ namespace QueryTool
 
                 if (job["UserFields"] != null)
                 {
-                    foreach (XmlNode xltuf in job["UserFields"])
+                    foreach (XmlNode userFieldNode in job["UserFields"])
                     {
                         var jobUserField = new JobUserFields
                         {
-                            FieldIndex = GetAttributeInt32(xltuf, "index"),
-                            FieldName = xltuf["Name"].InnerText,
-                            FieldValue = xltuf["Value"].InnerText,
+                            FieldIndex = GetAttributeInt32(userFieldNode, "index"),
+                            FieldName = userFieldNode["Name"].InnerText,
+                            FieldValue = userFieldNode["Value"].InnerText,
                             JobUUID = jobUUID
                         };
                         
@@ -2228,9 +2228,9 @@ namespace QueryTool
                         crit.Clear();
                         crit.Add(Restrictions.Eq("Serial", currentLog.HardDisk.Serial));
 
-                        IEnumerable<HardDisk> dLog =
+                        IEnumerable<HardDisk> disks =
                                 ActiveRecordMediator<HardDisk>.FindAll(crit.ToArray());
-                        if (dLog.Count() > 0)
+                        if (disks.Count() > 0)
                         {
                             bHardDiskFound = true;
                         }
@@ -2837,10 +2837,10 @@ namespace QueryTool
 
                 bool bFound = false;
                 IOSDevice[] devices = ActiveRecordMediator<IOSDevice>.FindAll(crit.ToArray());
-                bool bNew = false;
+                bool bDeviceFound = false;
                 if (devices.Count() > 0)
                 {
-                    bNew = true;
+                    bDeviceFound = true;
                     // The log belongs to the stored device, not to the unsaved copy parsed from the file.
                     iLog.IOSDevice = devices[0];
   
@@ -2855,8 +2855,8 @@ namespace QueryTool
                     crit.Add(Restrictions.Le("StartTime", upperS));
                     crit.Add(Restrictions.Eq("IOSDevice.Id", devices[0].Id));
 
-                    IEnumerable<IOSOperationLog> das = ActiveRecordMediator<IOSOperationLog>.FindAll(crit.ToArray());
-                    if (das.Count() > 0)
+                    IEnumerable<IOSOperationLog> iosLogs = ActiveRecordMediator<IOSOperationLog>.FindAll(crit.ToArray());
+                    if (iosLogs.Count() > 0)
                     {
                         bFound = true;
                     }
@@ -2864,7 +2864,7 @@ namespace QueryTool
 
                 try
                 {
-                    if (bNew == false)
+                    if (bDeviceFound == false)
                     {
                         iDevice.SaveAndFlush();
                     }

@@ -23,13 +23,13 @@ namespace QueryTool.Controls
 
         //=========================================================================
 
-        protected override void Load(Computer disk)
+        protected override void Load(Computer computer)
         {
             // look for NULL data
-            IsEnabled = disk != null;
+            IsEnabled = computer != null;
 
             // link the XAML objects to the data
-            DataContext = disk;
+            DataContext = computer;
         }
 
         //=========================================================================

@@ -173,36 +173,36 @@ namespace QueryTool.Controls
 
                     // Job-level data is matched on the log's JobUUID. If no row matches, the job
                     // text blocks are left unchanged.
-                    DetachedCriteria criteria = DetachedCriteria.For<VeriDriveJobInfo>();
+                    DetachedCriteria jobCriteria = DetachedCriteria.For<VeriDriveJobInfo>();
                     // Lets NHibernate's query cache serve repeated lookups when the user moves
                     // back and forth between records.
-                    criteria.SetCacheable(true);
-                    criteria.Add(Restrictions.Eq("UUID", log.JobUUID));
-                    VeriDriveJobInfo data1 = ActiveRecordMediator<VeriDriveJobInfo>.FindFirst(criteria);
-                    if (data1 != null)
+                    jobCriteria.SetCacheable(true);
+                    jobCriteria.Add(Restrictions.Eq("UUID", log.JobUUID));
+                    VeriDriveJobInfo jobInfo = ActiveRecordMediator<VeriDriveJobInfo>.FindFirst(jobCriteria);
+                    if (jobInfo != null)
                     {
-                        titledTextBlockDriveSelectionMethod.Text = data1.VeriDriveSelectionMethod.ToString();
-                        titledTextBlockNumberOfDrivesSelected.Text = data1.NumberOfDrivesSelected.ToString();
-                        titledTextBlockTotalNumberOfDrivesAvailable.Text = data1.TotalNumberOfDrivesAvailable.ToString();
+                        titledTextBlockDriveSelectionMethod.Text = jobInfo.VeriDriveSelectionMethod.ToString();
+                        titledTextBlockNumberOfDrivesSelected.Text = jobInfo.NumberOfDrivesSelected.ToString();
+                        titledTextBlockTotalNumberOfDrivesAvailable.Text = jobInfo.TotalNumberOfDrivesAvailable.ToString();
                     }
 
                     // Per-run verification details are matched on the log's own UUID, not the
                     // job's.
-                    DetachedCriteria criteria1 = DetachedCriteria.For<VeriDriveOperationLog>();
-                    criteria1.SetCacheable(true);
-                    criteria1.Add(Restrictions.Eq("UUID", log.UUID));
-                    VeriDriveOperationLog data = ActiveRecordMediator<VeriDriveOperationLog>.FindFirst(criteria1);
-                    if (data != null)
+                    DetachedCriteria operationCriteria = DetachedCriteria.For<VeriDriveOperationLog>();
+                    operationCriteria.SetCacheable(true);
+                    operationCriteria.Add(Restrictions.Eq("UUID", log.UUID));
+                    VeriDriveOperationLog operationInfo = ActiveRecordMediator<VeriDriveOperationLog>.FindFirst(operationCriteria);
+                    if (operationInfo != null)
                     {
-                        titledTextBlockMethod.Text = data.Method;
-                        titledTextBlockExpectedRepeatedByte.Text = data.ExpectedRepeatedByte;
-                        titledTextBlockExpectedPercentToVerify.Text = data.ExpectedPercentToVerify;
-                        titledTextBlockActualCandidatePercentVerified.Text = data.ActualCandidatePercentVerified;
-                        titledTextBlockUserAccessibleSectorsOnDrive.Text = data.UserAccessibleSectorsOnDrive.ToString();
-                        titledTextBlockNumSectorsCheckedDuringVerification.Text = data.NumSectorsCheckedDuringVerification.ToString();
-                        titledTextBlockSkippedSectorsAtBeginning.Text = data.SkippedSectorsAtBeginning.ToString();
-                        titledTextBlockSkippedSectorsAtEnd.Text = data.SkippedSectorsAtEnd.ToString();
-                        titledTextBlockDriveByteErrorsDetected.Text = data.DriveByteErrorsDetected.ToString();
+                        titledTextBlockMethod.Text = operationInfo.Method;
+                        titledTextBlockExpectedRepeatedByte.Text = operationInfo.ExpectedRepeatedByte;
+                        titledTextBlockExpectedPercentToVerify.Text = operationInfo.ExpectedPercentToVerify;
+                        titledTextBlockActualCandidatePercentVerified.Text = operationInfo.ActualCandidatePercentVerified;
+                        titledTextBlockUserAccessibleSectorsOnDrive.Text = operationInfo.UserAccessibleSectorsOnDrive.ToString();
+                        titledTextBlockNumSectorsCheckedDuringVerification.Text = operationInfo.NumSectorsCheckedDuringVerification.ToString();
+                        titledTextBlockSkippedSectorsAtBeginning.Text = operationInfo.SkippedSectorsAtBeginning.ToString();
+                        titledTextBlockSkippedSectorsAtEnd.Text = operationInfo.SkippedSectorsAtEnd.ToString();
+                        titledTextBlockDriveByteErrorsDetected.Text = operationInfo.DriveByteErrorsDetected.ToString();
                     }
                 }
                 else

@@ -15,14 +15,14 @@ namespace QueryTool.Controls
             InitializeComponent();
         }
 
-        protected override void Load(Computer test)
+        protected override void Load(Computer computer)
         {
             // A null computer, a null test list and an empty list all compare false, so the panel
             // is disabled in each case.
-            IsEnabled = test?.HardwareTests?.Count > 0;
+            IsEnabled = computer?.HardwareTests?.Count > 0;
 
             // Binds the last test in the list, which is null when there are none.
-            DataContext = test?.HardwareTests?.LastOrDefault();
+            DataContext = computer?.HardwareTests?.LastOrDefault();
         }
     }
 }
