@@ -91,8 +91,8 @@ namespace QueryTool
 				androidDeviceGrid.RefreshFilter();
 				iOSDeviceOpLogGrid.RefreshFilter();
 				iOSDeviceGrid.RefreshFilter();
-				MobileDeviceGrid.RefreshFilter();
-				MobileOperationGrid.RefreshFilter();
+				mobileDeviceGrid.RefreshFilter();
+				mobileOperationGrid.RefreshFilter();
             }
 
 		}
@@ -250,7 +250,7 @@ namespace QueryTool
 
 		private void OnViewMobileDeviceClicked(object sender, RoutedEventArgs e)
 		{
-			ElvivexVolumeOperation operation = MobileOperationGrid.SelectedItem;
+			ElvivexVolumeOperation operation = mobileOperationGrid.SelectedItem;
 			if (operation != null)
 			{
 				// Mobile devices are filtered by DeviceId, not by the entity Id used for the other
@@ -258,7 +258,7 @@ namespace QueryTool
 				QueryFilters.Instance.MobileDeviceId = operation.Device.DeviceId;
 				SetFilterMessage();
 				tabMobileDevices.IsSelected = true;
-				MobileDeviceGrid.RefreshFilter();
+				mobileDeviceGrid.RefreshFilter();
 			}
 		}
 
@@ -319,12 +319,12 @@ namespace QueryTool
 		{
 			// Only the mobile tabs are checked. A tab whose pager reports zero rows is hidden, and
 			// this class never shows it again.
-			if (MobileDeviceGrid.pageControlMobileDevice.PageContract.GetTotalCount() == 0)
+			if (mobileDeviceGrid.pageControlMobileDevice.PageContract.GetTotalCount() == 0)
 			{
 				this.tabMobileDevices.Visibility = System.Windows.Visibility.Hidden;
 			}
 
-			if (MobileOperationGrid.pgMobileOperation.PageContract.GetTotalCount() == 0)
+			if (mobileOperationGrid.pgMobileOperation.PageContract.GetTotalCount() == 0)
 			{
 				this.tabMobileOperations.Visibility = System.Windows.Visibility.Hidden;
 			}
