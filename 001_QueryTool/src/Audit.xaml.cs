@@ -62,7 +62,7 @@ namespace QueryTool
                 this.Cursor = Cursors.Wait;
                 // Operations were loaded in an earlier session, so each one is reattached to this
                 // scope before the PDF logger walks its lazy members.
-                using (var ss = new SessionScope(FlushAction.Never))
+                using (new SessionScope(FlushAction.Never))
                 {
                     try
                     {
@@ -147,7 +147,7 @@ namespace QueryTool
             try
             {
                 this.Cursor = Cursors.Wait;
-                using (var ss = new SessionScope(FlushAction.Never))
+                using (new SessionScope(FlushAction.Never))
                 {
                     List<int> ids = new List<int>();
                     List<HardDisk> disks = FindHardDisksBySerial(serial);

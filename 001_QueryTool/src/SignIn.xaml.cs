@@ -88,8 +88,8 @@ namespace QueryTool
 		{
 			// SSL is offered only for MySQL. Unchecking it here keeps UseSSL false in the saved
 			// settings for the other types.
-			if((string)comboDatabaseType.SelectedValue == "MSSQL" ||
-				(string)comboDatabaseType.SelectedValue == "PSQL")
+			if((string)comboDatabaseType.SelectedValue == DbType.NAME_MSSQL ||
+				(string)comboDatabaseType.SelectedValue == DbType.NAME_PSQL)
             {
 				SSLcheckBox.Visibility = System.Windows.Visibility.Hidden;
 				SSLcheckBox.IsChecked = false;

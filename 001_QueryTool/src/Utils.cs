@@ -263,7 +263,7 @@ namespace QueryTool
             try
             {
                 var criteria = DetachedCriteria.For<T>();
-                var list = (ActiveRecordMediator<T>.SlicedFindAll(0, 1, criteria));
+                ActiveRecordMediator<T>.SlicedFindAll(0, 1, criteria);
                 return true;
             }
             catch
