@@ -58,14 +58,12 @@ namespace QueryTool
             // and it expands the Common section so an active date filter is visible.
             if (filters.StartDate != DateTime.MinValue)
             {
-                // beforePicker holds the start date and afterPicker holds the end date, matching
-                // the labels in the XAML.
-                beforePicker.Text = filters.StartDate.ToShortDateString();
+                startDatePicker.Text = filters.StartDate.ToShortDateString();
                 commonSettingsView.IsExpanded = true;
             }
             if (filters.EndDate != DateTime.MaxValue)
             {
-                afterPicker.Text = filters.EndDate.ToShortDateString();
+                endDatePicker.Text = filters.EndDate.ToShortDateString();
                 commonSettingsView.IsExpanded = true;
             }
             if (filters.UUID.Length > 0 || filters.JobUUID.Length > 0)
@@ -125,8 +123,8 @@ namespace QueryTool
         {
             QueryFilters filters = QueryFilters.Instance;
 
-            filters.StartDate = beforePicker.SelectedDate ?? DateTime.MinValue;
-            filters.EndDate = afterPicker.SelectedDate ?? DateTime.MaxValue;
+            filters.StartDate = startDatePicker.SelectedDate ?? DateTime.MinValue;
+            filters.EndDate = endDatePicker.SelectedDate ?? DateTime.MaxValue;
             filters.UUID = uuidTextBox.Text;
             filters.JobUUID = jobUUIDTextBox.Text;
             filters.Result = (OperationResult)opResultCombo.SelectedIndex;
