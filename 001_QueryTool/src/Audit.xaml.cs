@@ -79,9 +79,9 @@ namespace QueryTool
 
                         System.Diagnostics.Process.Start(outputFilePath);
                     }
-                    catch (Exception really)
+                    catch (Exception ex)
                     {
-                        MessageBox.Show(really.Message);
+                        MessageBox.Show(ex.Message);
                     }
                 }
                 // The cursor is reset after the scope closes.
@@ -188,8 +188,7 @@ namespace QueryTool
                                 Computer c = o as Computer;
                                 if (null != c)
                                 {
-                                    var t = FindHardDisksByComputerId(c.Id);
-                                    ids.AddRange(t.Select(x => x.Id).ToList());
+                                    ids.AddRange(FindHardDisksByComputerId(c.Id).Select(x => x.Id));
                                     AuditType = AuditTypes.Computer;
                                 }
                             }
@@ -308,11 +307,11 @@ namespace QueryTool
                     }
                 }
             }
-            catch (Exception really)
+            catch (Exception ex)
             {
                 // Audits of a failed lookup are not saved.
                 Audits.Clear();
-                MessageBox.Show(really.Message);
+                MessageBox.Show(ex.Message);
             }
             finally
             {
@@ -335,9 +334,9 @@ namespace QueryTool
                         log.SaveAndFlush();
                     }
                 }
-                catch (Exception really)
+                catch (Exception ex)
                 {
-                    MessageBox.Show(really.Message);
+                    MessageBox.Show(ex.Message);
                 }
             }
         }
