@@ -20,7 +20,7 @@ namespace QueryTool.Tests
         public const string Password = "querytool";
         private static int count;
 
-        public static string SchemaFile(string type) => Path.Combine(FindUp("001_QueryTool"), "schema", type == DbType.NAME_PSQL ? "postgresql.sql" : "mysql.sql");
+        public static string SchemaFile(string type) => Path.Combine(FindUp("QueryTool"), "schema", type == DbType.NAME_PSQL ? "postgresql.sql" : "mysql.sql");
 
         public static string FindUp(string name)
         {
